@@ -1,0 +1,377 @@
+// Plain stand-in for the Unity engine (UnityEngine, UnityEngine.UI, UnityEngine.SceneManagement).
+// It is not Unity: it draws nothing and plays no sound. It holds only the members that the game's
+// scripts call, plus the frame loop (Engine) that a host program needs to run them: scripts' Start
+// and Update, coroutines on scaled time, scene loads, PlayerPrefs kept in a file, and a printed line
+// for each sound played and each Debug.Log.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        public string name;
+        internal bool destroyed;
+
+        public static implicit operator bool(Object o) => o is not null && !o.destroyed;
+
+        public static void Destroy(Object o)
+        {
+            if (o is Component c) c.gameObject.components.Remove(c);
+            o.destroyed = true;
+        }
+    }
+
+    public class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        public string tag = "Untagged";
+        public bool activeSelf { get; private set; } = true;
+        public Transform transform { get; }
+
+        public GameObject(string name = "GameObject")
+        {
+            this.name = name;
+            transform = AddComponent<Transform>();
+            Engine.objects.Add(this);
+        }
+
+        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+
+        public void SetActive(bool value) => activeSelf = value;
+
+        public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
+
+        public T AddComponent<T>() where T : Component, new()
+        {
+            var c = new T { name = name };
+            c.gameObject = this;
+            components.Add(c);
+            Engine.Call(c, "Awake");
+            return c;
+        }
+
+        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+    }
+
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+        public Transform transform => gameObject.transform;
+        public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
+    }
+
+    public class Transform : Component
+    {
+        readonly List<Transform> children = new List<Transform>();
+        public Transform parent { get; private set; }
+        public Vector3 position;
+        public Vector3 localScale = new Vector3(1, 1, 1);
+        public Quaternion rotation;
+        public Vector3 localPosition { get => position; set => position = value; }
+        public Quaternion localRotation { get => rotation; set => rotation = value; }
+
+        public Transform GetChild(int index) => children[index];
+
+        public void SetParent(Transform p)
+        {
+            parent?.children.Remove(this);
+            parent = p;
+            p?.children.Add(this);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        public bool enabled = true;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool started;
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var c = new Coroutine { owner = this, routine = routine };
+            Engine.Step(c);
+            return c;
+        }
+    }
+
+    public class Coroutine
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator routine;
+        internal float resumeAt;
+        internal int resumeFrame;
+    }
+
+    public class WaitForSeconds
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class HideInInspector : Attribute { }
+
+    public struct Vector3
+    {
+        public float x, y, z;
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+        public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
+    }
+
+    // Holds the angles it was given; nothing here turns them into a rotation.
+    public struct Quaternion
+    {
+        public float x, y, z;
+        public static Quaternion Euler(float x, float y, float z) => new Quaternion { x = x, y = y, z = z };
+    }
+
+    public class Material : Object
+    {
+        public Material(string name) => this.name = name;
+    }
+
+    public class Renderer : Component
+    {
+        Material[] mats = { new Material("Default"), new Material("Default"), new Material("Default") };
+        public Material[] materials { get => (Material[])mats.Clone(); set => mats = (Material[])value.Clone(); }
+        public Material material { get => mats[0]; set => mats[0] = value; }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float depth;
+    }
+
+    public class AudioClip : Object
+    {
+        public float length;
+        public AudioClip(string name, float length) { this.name = name; this.length = length; }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume = 1;
+    }
+
+    // Plays nothing: it prints what plays, and counts as playing until its clip's length has passed (real time).
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        bool playing, paused;
+        float endTime, left;
+
+        public bool isPlaying => playing && !paused && Engine.realTime < endTime;
+
+        public void Play()
+        {
+            playing = true;
+            paused = false;
+            endTime = Engine.realTime + (clip?.length ?? 1);
+            Engine.Log("sound: " + name + (AudioListener.volume == 0 ? " (muted)" : ""));
+        }
+
+        public void Stop() => playing = paused = false;
+
+        public void Pause()
+        {
+            if (paused) return;
+            paused = true;
+            left = endTime - Engine.realTime;
+        }
+
+        public void UnPause()
+        {
+            if (!paused) return;
+            paused = false;
+            endTime = Engine.realTime + left;
+        }
+    }
+
+    public class Collision
+    {
+        public GameObject gameObject;
+        public Collision(GameObject gameObject) => this.gameObject = gameObject;
+    }
+
+    public enum KeyCode { None, Escape }
+
+    public static class Input
+    {
+        public static bool GetKeyDown(KeyCode key) => Engine.keysDown.Contains(key);
+    }
+
+    public static class Time
+    {
+        public static float timeScale = 1;
+        public static float deltaTime { get; internal set; }
+        public static float time { get; internal set; }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Engine.Log("log: " + message);
+    }
+
+    public static class Application
+    {
+        public static void LoadLevel(string name) => Engine.pendingScene = name;
+        public static void Quit() => Engine.quit = true;
+    }
+
+    // Kept for the whole run; Save writes them to FilePath, which the next run reads.
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, int> ints;
+        public static string FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TrainGame", "playerprefs.txt");
+
+        static Dictionary<string, int> Ints
+        {
+            get
+            {
+                if (ints != null) return ints;
+                ints = new Dictionary<string, int>();
+                if (File.Exists(FilePath))
+                    foreach (var line in File.ReadAllLines(FilePath))
+                    {
+                        var kv = line.Split('=');
+                        ints[kv[0]] = int.Parse(kv[1]);
+                    }
+                return ints;
+            }
+        }
+
+        public static int GetInt(string key) => Ints.TryGetValue(key, out var v) ? v : 0;
+        public static void SetInt(string key, int value) => Ints[key] = value;
+        public static bool HasKey(string key) => Ints.ContainsKey(key);
+
+        public static void Save()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(FilePath)));
+            File.WriteAllLines(FilePath, Ints.Select(kv => kv.Key + "=" + kv.Value));
+        }
+
+        // Forgets what is held, so that the next read comes from FilePath.
+        public static void Reload() => ints = null;
+    }
+
+    // The frame loop that Unity runs for the scripts; the host builds scenes and drives frames.
+    public static class Engine
+    {
+        public const float FrameTime = 0.02f;
+        internal static readonly List<GameObject> objects = new List<GameObject>();
+        static List<Coroutine> routines = new List<Coroutine>();
+        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        internal static float realTime;
+        static int frame;
+
+        public static Action<string> Log = Console.WriteLine;
+        public static Action<string> SceneBuilder;
+        public static string pendingScene;
+        public static string scene;
+        public static bool quit;
+
+        public static IEnumerable<GameObject> Objects => objects;
+
+        public static void Call(object target, string method, params object[] args)
+        {
+            var m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            m?.Invoke(target, args);
+        }
+
+        // Loads a scene now when one is asked for: the old scene's objects and coroutines end.
+        public static void LoadPending()
+        {
+            if (pendingScene == null) return;
+            scene = pendingScene;
+            pendingScene = null;
+            foreach (var o in objects) o.destroyed = true;
+            objects.Clear();
+            routines = new List<Coroutine>();
+            Log("scene loaded: " + scene);
+            SceneBuilder(scene);
+        }
+
+        public static void Frame(params KeyCode[] keys)
+        {
+            LoadPending();
+            keysDown.UnionWith(keys);
+            Time.deltaTime = FrameTime * Time.timeScale;
+            var live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+            foreach (var b in live.Where(b => !b.started))
+            {
+                b.started = true;
+                Call(b, "Start");
+            }
+            foreach (var b in live.Where(b => !b.destroyed && b.gameObject.activeInHierarchy)) Call(b, "Update");
+            foreach (var c in routines.ToList())
+            {
+                if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) routines.Remove(c);
+                else if (Time.time >= c.resumeAt && frame >= c.resumeFrame) Step(c);
+            }
+            keysDown.Clear();
+            frame++;
+            Time.time += Time.deltaTime;
+            realTime += FrameTime;
+            LoadPending();
+        }
+
+        public static void Run(float seconds)
+        {
+            for (float t = 0; t < seconds && !quit; t += FrameTime) Frame();
+        }
+
+        internal static void Step(Coroutine c)
+        {
+            routines.Remove(c);
+            if (!c.routine.MoveNext()) return;
+            c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
+            c.resumeFrame = frame + 1;
+            routines.Add(c);
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Text : Component
+    {
+        public string text = "";
+    }
+
+    public class Slider : Component
+    {
+        float v;
+        public Action<float> onValueChanged;
+
+        public float value
+        {
+            get => v;
+            set
+            {
+                if (v == value) return;
+                v = value;
+                onValueChanged?.Invoke(value);
+            }
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        public static void LoadScene(string name) => Application.LoadLevel(name);
+    }
+}

@@ -46,9 +46,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        public T AddComponent<T>() where T : Component, new()
+        public T AddComponent<T>() where T : Component, new() => (T)AddComponent(typeof(T));
+
+        public Component AddComponent(Type type)
         {
-            var c = new T { name = name };
+            var c = (Component)Activator.CreateInstance(type);
+            c.name = name;
             c.gameObject = this;
             components.Add(c);
             Engine.Call(c, "Awake");

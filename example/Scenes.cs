@@ -38,10 +38,17 @@ public static class Scenes
         [4] = "b=a1 c=b2 d=c2 t=d8 v=u1 f=v2 g=f2 h=g1 e=h2 w=h2 x=w6 j=i3 k=j2 l=k4 m=l3 n=m2 o=n9 q=p1 r=q6 s=r2",
     };
 
+    // The waypoints of the other trains that run the script's Event<i>: those whose Event method names the train's path.
+    // The intro cameras run Event1; the player's train and the menu's camera run them all.
+    static readonly Dictionary<int, string> TrainEvents = new Dictionary<int, string>
+    {
+        [1] = "Train2:1", [2] = "Train2:1,4", [3] = "Train2:5 Train3:7 Train4:6 Train5:8", [4] = "Train2:7 Train3:7 Train4:7,8 Train5:7",
+    };
+
     static readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>
     {
         ["TrainMats"] = 9, ["BoggyMats"] = 7, ["TrainStopDummy"] = 5, ["MainMenuObjs"] = 4,
-        ["TrainSelectionObjs"] = 7, ["PanelsTrainSpecs"] = 7, ["TrainPrice"] = 7,
+        ["TrainSelectionObjs"] = 7, ["PanelsTrainSpecs"] = 7, ["TrainPrice"] = 7, ["ObstaclesLevel_11"] = 6, ["SignBoardTurnsLevel_11"] = 5,
     };
 
     static readonly Dictionary<string, string> ObjectNames = new Dictionary<string, string>
@@ -51,7 +58,7 @@ public static class Scenes
     };
 
     // Objects that the scripts show when their time comes.
-    static readonly Regex StartsHidden = new Regex(@"^(Panel|TrainEngine|Train\d|StartCamera|ExplosionPS|Blink|Camera2Cover)");
+    static readonly Regex StartsHidden = new Regex(@"^(Panel|TrainEngine|Train\d|StartCamera|ExplosionPS|Blink|Camera2Cover|CameraMain)");
 
     public static readonly List<MonoBehaviour> Loaded = new List<MonoBehaviour>();
 
@@ -64,7 +71,10 @@ public static class Scenes
             Loaded.Add(script);
             Fill(script, type);
         }
-        if (scene.StartsWith("scene_")) new GameObject("TrainMoving").AddComponent<AudioSource>().clip = new AudioClip("TrainMoving", 600);
+        if (!scene.StartsWith("scene_")) return;
+        var moving = new GameObject("TrainMoving").AddComponent<AudioSource>();
+        moving.clip = new AudioClip("TrainMoving", 600);
+        moving.Play();
     }
 
     static void Fill(MonoBehaviour script, Type type)
@@ -118,7 +128,9 @@ public static class Scenes
             mover.pathContainer = target.StartsWith("StartCamera") ? paths[target] : Regex.IsMatch(target, @"^\d") ? paths["Level" + level + "Train" + target]
                 : level == 0 ? paths.GetValueOrDefault("TrainCameraPath1") : null;
             mover.speed = target.StartsWith("StartCamera") ? 10 : level == 0 ? 4 : 0;
-            mover.events = events.Select(m => (Action)(() => m.Invoke(script, null))).ToList();
+            var wired = target.StartsWith("StartCamera") ? "1" : Regex.IsMatch(target, @"^\d")
+                ? TrainEvents[level].Split(' ').First(t => t.StartsWith(name + ":")).Substring(name.Length + 1) : null;
+            mover.events = events.Select((m, i) => wired == null || wired.Split(',').Contains(i.ToString()) ? () => m.Invoke(script, null) : (Action)null).ToList();
             f.SetValue(script, mover);
         }
         foreach (var name in new[] { "Camera0", "Camera2Cover" })

@@ -109,7 +109,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal float resumeAt;
+        internal double resumeAt;
         internal int resumeFrame;
     }
 
@@ -219,7 +219,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
+        internal static double now;
     }
 
     public static class Debug
@@ -321,11 +321,11 @@ namespace UnityEngine
             foreach (var c in routines.ToList())
             {
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) routines.Remove(c);
-                else if (Time.time >= c.resumeAt && frame >= c.resumeFrame) Step(c);
+                else if (Time.now >= c.resumeAt - 1e-4 && frame >= c.resumeFrame) Step(c);
             }
             keysDown.Clear();
             frame++;
-            Time.time += Time.deltaTime;
+            Time.now += Time.deltaTime;
             realTime += FrameTime;
             LoadPending();
         }
@@ -339,7 +339,7 @@ namespace UnityEngine
         {
             routines.Remove(c);
             if (!c.routine.MoveNext()) return;
-            c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
+            c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.now + w.seconds : 0;
             c.resumeFrame = frame + 1;
             routines.Add(c);
         }

@@ -121,12 +121,6 @@ public class MainMenu : MonoBehaviour
         //Initialize Train
         CurrentTrain = 0;
 
-        //Set Level Top Score
-        Txt_TopScore.text = PlayerPrefs.GetInt("COINS").ToString();
-        Txt_TopScoreTrainSelect.text = PlayerPrefs.GetInt("COINS").ToString();
-
-        Txt_SkillLevel.text = PlayerPrefs.GetInt("SKILLLEVEL").ToString();
-
         //Camera Setup..
         Camera0.GetComponent<Camera>().depth = -1;
 
@@ -164,6 +158,12 @@ public class MainMenu : MonoBehaviour
             PlayerPrefs.SetInt("SKILLLEVEL", 1);
             PlayerPrefs.Save();
         }
+
+        //Set Level Top Score
+        Txt_TopScore.text = PlayerPrefs.GetInt("COINS").ToString();
+        Txt_TopScoreTrainSelect.text = PlayerPrefs.GetInt("COINS").ToString();
+
+        Txt_SkillLevel.text = PlayerPrefs.GetInt("SKILLLEVEL").ToString();
      }
 
     // Update is called once per frame
@@ -173,6 +173,7 @@ public class MainMenu : MonoBehaviour
         if (HornSound.GetComponent<AudioSource>().isPlaying == false && BGMusicDone == false)
         {
             Camera0.GetComponent<AudioSource>().Play();
+            MusicCheck();
 
             BGMusicDone = true;
         }

@@ -69,7 +69,7 @@ public static class Host
         {
             var m = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
             if (m == null || m.GetParameters().Length != (number == null ? 0 : 1)) continue;
-            m.Invoke(script, number == null ? null : new[] { Convert.ChangeType(number, m.GetParameters()[0].ParameterType) });
+            Engine.Call(script, method, number == null ? null : new[] { Convert.ChangeType(number, m.GetParameters()[0].ParameterType) });
             return;
         }
         Engine.Log("no button calls " + method + (number == null ? "" : " with a number"));

@@ -29,13 +29,13 @@ public static class Scenes
         [1] = "a b", [2] = "a d", [3] = "a d j o", [4] = "a u i p",
     };
 
-    // Where each branch begins: "c=b1" puts path c's first waypoint at waypoint 1 of path b.
+    // Where each branch begins: "c=b1" puts path c's first waypoint at waypoint 1 of path b; "@12" only in level 12.
     static readonly Dictionary<int, string> Junctions = new Dictionary<int, string>
     {
         [1] = "c=b1 d=c3",
         [2] = "b=a1 c=b2 e=d2 f=e3 g=f1 h=g5 i=g5",
-        [3] = "b=a1 c=b5 e=d1 f=e2 g=f3 h=g4 i=h4 k=j2 l=k4 m=k4 n=m3 p=o3 q=p2",
-        [4] = "b=a1 c=b2 d=c2 t=d8 v=u1 f=v2 g=f2 h=g1 e=h2 w=h2 x=w6 j=i3 k=j2 l=k4 m=l3 n=m2 o=n9 q=p1 r=q6 s=r2",
+        [3] = "b=a1 c=b5 e=d1 f=e2 g=f3 h=g4 i=h4 k=j2 l=k4 m=k4 p=o3 q=p2 n=m3@12 n=q8@10",
+        [4] = "b=a1 c=b2 d=c2 t=d8 v=u1 f=v2 g=f2 h=g1 e=h2@9 e=d8@4 w=h2 x=w6 j=i3 k=j2 l=k4 m=l3 n=m2 o=n9 q=p1 r=q6 s=r2",
     };
 
     // The waypoints of the other trains that run the script's Event<i>: those whose Event method names the train's path.
@@ -115,8 +115,8 @@ public static class Scenes
         foreach (var f in fields.Where(f => f.FieldType == typeof(PathManager)))
             f.SetValue(script, Path(PathName(f.Name, level)));
         if (level > 0)
-            foreach (var j in Junctions[level].Split(' '))
-                Path("Level" + level + j[0]).waypoints = Line(Path("Level" + level + j[2]).waypoints[int.Parse(j.Substring(3))], events.Count);
+            foreach (var j in Junctions[level].Split(' ').Where(j => !j.Contains('@') || j.EndsWith("@" + GameController.LEVEL)))
+                Path("Level" + level + j[0]).waypoints = Line(Path("Level" + level + j[2]).waypoints[int.Parse(j.Substring(3).Split('@')[0])], events.Count);
 
         // Movers: the player's train, the other trains, the cameras; waypoint i runs the script's Event<i>.
         foreach (var f in fields.Where(f => f.FieldType == typeof(splineMove)))

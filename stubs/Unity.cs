@@ -290,7 +290,8 @@ namespace UnityEngine
         public static void Call(object target, string method, params object[] args)
         {
             var m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            m?.Invoke(target, args);
+            try { m?.Invoke(target, args); }
+            catch (TargetInvocationException e) { Log("exception: " + e.InnerException?.Message); }
         }
 
         // Loads a scene now when one is asked for: the old scene's objects and coroutines end.
@@ -338,7 +339,8 @@ namespace UnityEngine
         internal static void Step(Coroutine c)
         {
             routines.Remove(c);
-            if (!c.routine.MoveNext()) return;
+            try { if (!c.routine.MoveNext()) return; }
+            catch (Exception e) { Log("exception: " + e.Message); return; }
             c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.now + w.seconds : 0;
             c.resumeFrame = frame + 1;
             routines.Add(c);

@@ -113,25 +113,36 @@ public class LevelTests
         Assert.Equal(300, Find("Txt_XPTransition").transform.localPosition.x);
     }
 
+    // Every level driven along its junctions to each of its stations: "|" between stations.
     [Theory]
-    [InlineData(1, false, "a3")]
-    [InlineData(2, false, "a2", "b0", "c4")]
-    [InlineData(3, false, "a2", "b2", "c3")]
-    [InlineData(4, true, "a2", "d3")]
-    public void StoppingAtAStationPassesOrShowsTheStationsLeft(int level, bool more, params string[] route)
+    [InlineData(1, "a3")]
+    [InlineData(2, "a2 b0 c4")]
+    [InlineData(3, "a2 b2 c3")]
+    [InlineData(4, "a2 d3|d2 e3")]
+    [InlineData(5, "b2 c0 d6")]
+    [InlineData(6, "d0 g3|g2 h3")]
+    [InlineData(7, "p2 q2 r2 s5")]
+    [InlineData(8, "d0 e2 f0 g2|g2 h0 i2")]
+    [InlineData(9, "u2 f0 g2 h2 e3")]
+    [InlineData(10, "o2 p0 q6|q2 n9")]
+    [InlineData(11, "i0 j0 k0 l2 m0 n3|n0 o3")]
+    [InlineData(12, "j0 k2 m2 n9")]
+    public void StoppingAtEachStationOfALevelPassesIt(int level, string route)
     {
-        var g = Game.Level(level).Drive(route).Do("click Btn_Break_Pressed").Until(() => Train.speed == 0, 10).Do("wait 0.1");
-        Assert.EndsWith(route[^1], Train.pathContainer.name + Train.waypoint);
-        if (!more)
+        var g = Game.Level(level);
+        var stations = route.Split('|');
+        foreach (var station in stations)
         {
-            g.Do("wait 0.6");
-            Assert.True(Shown("PanelPass") && !Shown("Slider"));
-            return;
+            var legs = station.Split(' ');
+            g.Drive(legs).Do("click Btn_Break_Pressed").Until(() => Train.speed == 0, 10).Do("wait 0.6");
+            Assert.EndsWith(legs[^1], Train.pathContainer.name + Train.waypoint);
+            if (station == stations[^1]) break;
+            Assert.True(Shown("PanelMoreStations") && !Shown("Slider"));
+            Assert.Equal((350, "350"), (GameController.XP, Text("Txt_XP")));
+            g.Do("click Btn_MoreStationsRemainingOK_Pressed");
+            Assert.True(!Shown("PanelMoreStations") && Shown("Slider"));
         }
-        Assert.True(Shown("PanelMoreStations") && !Shown("Slider"));
-        Assert.Equal((350, "350"), (GameController.XP, Text("Txt_XP")));
-        g.Do("click Btn_MoreStationsRemainingOK_Pressed");
-        Assert.True(!Shown("PanelMoreStations") && Shown("Slider"));
+        Assert.True(Shown("PanelPass") && !Shown("Slider") && !Shown("PanelFail"));
     }
 
     [Fact]

@@ -94,10 +94,7 @@ public static class Scenes
             f.SetValue(script, items);
         }
         foreach (var f in fields.Where(f => f.FieldType == typeof(Text)))
-        {
-            var text = new GameObject(f.Name).AddComponent<Text>();
-            f.SetValue(script, text);
-        }
+            f.SetValue(script, new GameObject(f.Name).AddComponent<Text>());
         foreach (var f in fields.Where(f => f.FieldType == typeof(Material)))
             f.SetValue(script, new Material(f.Name));
 
@@ -130,14 +127,14 @@ public static class Scenes
             mover.speed = target.StartsWith("StartCamera") ? 10 : level == 0 ? 4 : 0;
             var wired = target.StartsWith("StartCamera") ? "1" : Regex.IsMatch(target, @"^\d")
                 ? TrainEvents[level].Split(' ').First(t => t.StartsWith(name + ":")).Substring(name.Length + 1) : null;
-            mover.events = events.Select((m, i) => wired == null || wired.Split(',').Contains(i.ToString()) ? () => m.Invoke(script, null) : (Action)null).ToList();
+            mover.events = events.Select((m, i) => wired == null || wired.Split(',').Contains(i.ToString()) ? () => Engine.Call(script, m.Name) : (Action)null).ToList();
             f.SetValue(script, mover);
         }
         foreach (var name in new[] { "Camera0", "Camera2Cover" })
             if (objects.TryGetValue(name, out var cam)) (cam.GetComponent<splineMove>() ?? cam.AddComponent<splineMove>()).speed = 10;
 
         if (objects.TryGetValue("Slider", out var throttle))
-            throttle.AddComponent<Slider>().onValueChanged = v => type.GetMethod("ChangeSpeed").Invoke(script, new object[] { v });
+            throttle.AddComponent<Slider>().onValueChanged = v => Engine.Call(script, "ChangeSpeed", v);
         if (objects.TryGetValue("Slider2", out var lever)) lever.AddComponent<Slider>().value = 1;
         if (objects.TryGetValue("HornSound", out var horn)) horn.GetComponent<AudioSource>().clip = new AudioClip("Horn", 2);
         if (objects.TryGetValue("Camera0", out var music)) music.GetComponent<AudioSource>().clip = new AudioClip("Music", 600);

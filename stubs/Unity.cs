@@ -88,12 +88,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal bool started;
 
@@ -152,7 +147,7 @@ namespace UnityEngine
         public Material material { get => mats[0]; set => mats[0] = value; }
     }
 
-    public class Camera : Behaviour
+    public class Camera : Component
     {
         public float depth;
     }
@@ -163,13 +158,13 @@ namespace UnityEngine
         public AudioClip(string name, float length) { this.name = name; this.length = length; }
     }
 
-    public class AudioListener : Behaviour
+    public class AudioListener : Component
     {
         public static float volume = 1;
     }
 
     // Plays nothing: it prints what plays, and counts as playing until its clip's length has passed (real time).
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public AudioClip clip;
         bool playing, paused;
@@ -208,7 +203,7 @@ namespace UnityEngine
         public Collision(GameObject gameObject) => this.gameObject = gameObject;
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -312,7 +307,7 @@ namespace UnityEngine
             LoadPending();
             keysDown.UnionWith(keys);
             Time.deltaTime = FrameTime * Time.timeScale;
-            var live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+            var live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
             foreach (var b in live.Where(b => !b.started))
             {
                 b.started = true;

@@ -1,7 +1,7 @@
 // Plain stand-in for the Unity engine (UnityEngine, UnityEngine.UI, UnityEngine.SceneManagement).
 // It is not Unity: it draws nothing and plays no sound. It holds only the members that the game's
 // scripts call, plus the frame loop (Engine) that a host program needs to run them: scripts' Start
-// and Update, coroutines on scaled time, scene loads, PlayerPrefs kept in a file, and a printed line
+// and Update, coroutines on scaled or real time, scene loads, PlayerPrefs kept in a file, and a printed line
 // for each sound played and each Debug.Log.
 using System;
 using System.Collections;
@@ -74,9 +74,10 @@ namespace UnityEngine
         public Transform parent { get; private set; }
         public Vector3 position;
         public Vector3 localScale = new Vector3(1, 1, 1);
-        public Quaternion rotation;
+        public Quaternion rotation = Quaternion.Euler(0, 0, 0);
         public Vector3 localPosition { get => position; set => position = value; }
         public Quaternion localRotation { get => rotation; set => rotation = value; }
+        public Vector3 localEulerAngles => rotation.eulerAngles;
 
         public Transform GetChild(int index) => children[index];
 
@@ -105,6 +106,7 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal double resumeAt;
+        internal bool realtime;
         internal int resumeFrame;
     }
 
@@ -112,6 +114,12 @@ namespace UnityEngine
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) => this.seconds = seconds;
+    }
+
+    public class WaitForSecondsRealtime
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float seconds) => this.seconds = seconds;
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -128,11 +136,31 @@ namespace UnityEngine
         public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
     }
 
-    // Holds the angles it was given; nothing here turns them into a rotation.
+    // A unit quaternion, as Unity holds a rotation: made from angles in degrees (about z, then x, then y).
     public struct Quaternion
     {
-        public float x, y, z;
-        public static Quaternion Euler(float x, float y, float z) => new Quaternion { x = x, y = y, z = z };
+        public float x, y, z, w;
+
+        public static Quaternion Euler(float x, float y, float z)
+        {
+            double r = Math.PI / 360, cx = Math.Cos(x * r), sx = Math.Sin(x * r), cy = Math.Cos(y * r), sy = Math.Sin(y * r), cz = Math.Cos(z * r), sz = Math.Sin(z * r);
+            return new Quaternion
+            {
+                x = (float)(cy * sx * cz + sy * cx * sz), y = (float)(sy * cx * cz - cy * sx * sz),
+                z = (float)(cy * cx * sz - sy * sx * cz), w = (float)(cy * cx * cz + sy * sx * sz),
+            };
+        }
+
+        // The angles back, each in 0..360.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                float Degrees(double a) => (float)((a * 180 / Math.PI + 360) % 360);
+                return new Vector3(Degrees(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))),
+                    Degrees(Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y))), Degrees(Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
+            }
+        }
     }
 
     public class Material : Object
@@ -317,7 +345,7 @@ namespace UnityEngine
             foreach (var c in routines.ToList())
             {
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) routines.Remove(c);
-                else if (Time.now >= c.resumeAt - 1e-4 && frame >= c.resumeFrame) Step(c);
+                else if ((c.realtime ? realTime : Time.now) >= c.resumeAt - 1e-4 && frame >= c.resumeFrame) Step(c);
             }
             keysDown.Clear();
             frame++;
@@ -336,7 +364,8 @@ namespace UnityEngine
             routines.Remove(c);
             try { if (!c.routine.MoveNext()) return; }
             catch (Exception e) { Log("exception: " + e.Message); return; }
-            c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.now + w.seconds : 0;
+            c.realtime = c.routine.Current is WaitForSecondsRealtime;
+            c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.now + w.seconds : c.routine.Current is WaitForSecondsRealtime r ? realTime + r.seconds : 0;
             c.resumeFrame = frame + 1;
             routines.Add(c);
         }

@@ -142,6 +142,7 @@ public class LevelTests
             g.Do("click Btn_MoreStationsRemainingOK_Pressed");
             Assert.True(!Shown("PanelMoreStations") && Shown("Slider"));
         }
+        g.Do("wait 240");
         Assert.True(Shown("PanelPass") && !Shown("Slider") && !Shown("PanelFail"));
     }
 
@@ -161,9 +162,9 @@ public class LevelTests
         Assert.Equal((500, 6, 2, 0), (Pref("COINS"), Pref("MAXLEVEL"), Pref("SKILLLEVEL"), GameController.XP));
         Assert.Equal(2, g.Count("ad shown"));
 
-        Game.Level(1, true, 4).Drive("a3").Do("click Btn_Break_Pressed", "wait 10");
+        Game.Level(2, true, 3).Drive("a2", "b0", "c4").Do("click Btn_Break_Pressed", "wait 10");
         Assert.True(Shown("PanelPass"));
-        Assert.Equal((250, 4, 1), (Pref("COINS"), Pref("MAXLEVEL"), Pref("SKILLLEVEL")));
+        Assert.Equal((250, 3, 1), (Pref("COINS"), Pref("MAXLEVEL"), Pref("SKILLLEVEL")));
     }
 
     [Theory]
@@ -187,11 +188,13 @@ public class LevelTests
     [InlineData(4, "2ndTrains")]
     public void CollisionExplodesStopsTheTrainAndFails(int level, string tag)
     {
-        var g = Game.Level(level).Do("slider Slider 8", "wait 3", "hit " + tag);
+        var g = Game.Level(level).Do("slider Slider 8", "wait 3", "hit Untagged", "hit " + tag);
         Assert.Equal((0f, 1), (Train.speed, g.Count("sound: ExplosionGO")));
         Assert.True(Shown("ExplosionPSGO0") && !Shown("PanelFail"));
         g.Do("wait 2");
         Assert.True(Shown("PanelFail"));
+        g.Do("wait " + TimeLeft[level]);
+        Assert.Equal((0, 2), (g.Count("sound: ExplosionMissionFailedGO"), g.Count("ad shown")));
     }
 
     [Theory]
@@ -276,8 +279,8 @@ public class LevelTests
     {
         var g = Game.Level(level).Do("wait 1.1");
         Assert.Equal(1, g.Count("ad shown"));
-        g.Do("click Btn_Pause_Pressed", "wait 2");
-        Assert.Equal(1, g.Count("ad shown"));
+        g.Do("click Btn_Pause_Pressed", "wait 1.1");
+        Assert.Equal((2, 0f), (g.Count("ad shown"), Time.timeScale));
         g.Do("click Btn_Continue_Pressed", "wait 1.1");
         Assert.Equal(2, g.Count("ad shown"));
         g.Do("hit Obstacle", "wait 1.1");

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 using static Game;
@@ -69,6 +70,14 @@ public class MainMenuTests
         Assert.Equal("Path4a", Mover("Camera2Cover").pathContainer.name);
         g.Do("click Btn_Previous_Pressed", "click Btn_Previous_Pressed");
         Assert.True(Shown("PanelsTrainSpecs0") && Shown("Btn_LevelSelection") && !Shown("Btn_BuyTrain"));
+
+        // The showroom camera's slight turn is mirrored going back and turned again going forward.
+        new Game().Do("click Btn_TrainSelection_Pressed", "click Btn_Next_Pressed");
+        Find("Camera2").transform.rotation = Quaternion.Euler(10, 345, 0);
+        g.Do("click Btn_Previous_Pressed");
+        Assert.Equal((10.0, 15.0), (Math.Round(Find("Camera2").transform.localEulerAngles.x), Math.Round(Find("Camera2").transform.localEulerAngles.y)));
+        g.Do("click Btn_Next_Pressed");
+        Assert.Equal((10.0, 345.0), (Math.Round(Find("Camera2").transform.localEulerAngles.x), Math.Round(Find("Camera2").transform.localEulerAngles.y)));
     }
 
     [Fact]

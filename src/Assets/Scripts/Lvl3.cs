@@ -619,7 +619,7 @@ public class Lvl3 : MonoBehaviour
                 LevelPassFailFunc("fail");
             }
 
-            CollisionDone = true;
+            CollisionDone = col.gameObject.tag == "Obstacle" || col.gameObject.tag == "2ndTrains";
         }
     }
 
@@ -1954,17 +1954,18 @@ public class Lvl3 : MonoBehaviour
         if (what == "pass")
         {
             GameStop = true;
+            LevelPassFail = 1;
             PlayerPrefs.SetInt("COINS", PlayerPrefs.GetInt("COINS") + GameController.XP + 250);
             GameController.XP = 0;
 
             if (GameController.LEVEL == PlayerPrefs.GetInt("MAXLEVEL"))
             {
                 PlayerPrefs.SetInt("MAXLEVEL", PlayerPrefs.GetInt("MAXLEVEL") + 1);
-            }
 
-            if (PlayerPrefs.GetInt("MAXLEVEL") % 3 == 0)
-            {
-                PlayerPrefs.SetInt("SKILLLEVEL", PlayerPrefs.GetInt("SKILLLEVEL") + 1);
+                if (PlayerPrefs.GetInt("MAXLEVEL") % 3 == 0)
+                {
+                    PlayerPrefs.SetInt("SKILLLEVEL", PlayerPrefs.GetInt("SKILLLEVEL") + 1);
+                }
             }
 
             PlayerPrefs.Save();
@@ -1977,6 +1978,7 @@ public class Lvl3 : MonoBehaviour
         else if (what == "fail")
         {
             GameStop = true;
+            LevelPassFail = 2;
             ShowHideGUI(false);
             BlinkOff();
 
@@ -2350,6 +2352,7 @@ public class Lvl3 : MonoBehaviour
         TimeLeft--;
         Txt_Time.text = TimeLeft.ToString();
         yield return new WaitForSeconds(1);
+        if (LevelPassFail != 0) yield break;
 
         if (TimeLeft < 1)
         {
@@ -2393,7 +2396,7 @@ public class Lvl3 : MonoBehaviour
 
     IEnumerator ShowAdWhenReady()
     {
-        yield return new  WaitForSeconds(1);
+        yield return new  WaitForSecondsRealtime(1);
 
         while (!Advertisement.isReady())
         {

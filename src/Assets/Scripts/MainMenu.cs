@@ -291,7 +291,7 @@ public class MainMenu : MonoBehaviour
             if (LastCamDir == false)
             {
                 //Change Camera Angle... Slightly bend facing left
-                Camera2.transform.rotation = Quaternion.Euler(Camera2.transform.localRotation.x, Camera2.transform.localRotation.y * -1, Camera2.transform.localRotation.z);
+                Camera2.transform.rotation = Quaternion.Euler(Camera2.transform.localEulerAngles.x, Camera2.transform.localEulerAngles.y * -1, Camera2.transform.localEulerAngles.z);
                 LastCamDir = !LastCamDir;
             }
 
@@ -403,7 +403,7 @@ public class MainMenu : MonoBehaviour
             {
                 //Change Camera Angle...
                 // Rotate the Camera180 Degree
-                Camera2.transform.rotation = Quaternion.Euler(Camera2.transform.localRotation.x, Camera2.transform.localRotation.y * -1, Camera2.transform.localRotation.z);
+                Camera2.transform.rotation = Quaternion.Euler(Camera2.transform.localEulerAngles.x, Camera2.transform.localEulerAngles.y * -1, Camera2.transform.localEulerAngles.z);
                 LastCamDir = !LastCamDir;
             }
 

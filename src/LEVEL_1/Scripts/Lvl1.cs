@@ -361,7 +361,7 @@ public class Lvl1 : MonoBehaviour
 				ExplosionGO.GetComponent<AudioSource>().Play();
 				LevelPassFailFunc("fail");
 			}
-			CollisionDone = true;
+			CollisionDone = col.gameObject.tag == "Obstacle" || col.gameObject.tag == "2ndTrains";
 		}
 	}
 
@@ -1005,17 +1005,18 @@ public class Lvl1 : MonoBehaviour
 		if (what == "pass")
 		{
 			GameStop = true;
+			LevelPassFail = 1;
 			PlayerPrefs.SetInt("COINS", (PlayerPrefs.GetInt("COINS") + GameController.XP + 250));
 			GameController.XP = 0;
 
 			if (GameController.LEVEL == PlayerPrefs.GetInt("MAXLEVEL"))
 			{
 				PlayerPrefs.SetInt("MAXLEVEL", (PlayerPrefs.GetInt("MAXLEVEL") + 1));
-			}
 
-			if (PlayerPrefs.GetInt("MAXLEVEL") % 3 == 0)
-			{
-				PlayerPrefs.SetInt("SKILLLEVEL", (PlayerPrefs.GetInt("SKILLLEVEL") + 1));
+				if (PlayerPrefs.GetInt("MAXLEVEL") % 3 == 0)
+				{
+					PlayerPrefs.SetInt("SKILLLEVEL", (PlayerPrefs.GetInt("SKILLLEVEL") + 1));
+				}
 			}
 
 			PlayerPrefs.Save();
@@ -1028,6 +1029,7 @@ public class Lvl1 : MonoBehaviour
 		else if (what == "fail")
 		{
 			GameStop = true;
+			LevelPassFail = 2;
 			ShowHideGUI(false);
 			BlinkOff();
 			GameController.XP = 0;
@@ -1362,6 +1364,7 @@ public class Lvl1 : MonoBehaviour
 
 		Txt_Time.text = TimeLeft.ToString();
 		yield return new WaitForSeconds(1);
+		if (LevelPassFail != 0) yield break;
 
 		if (TimeLeft < 1)
 		{
@@ -1405,7 +1408,7 @@ public class Lvl1 : MonoBehaviour
 
 //--------Advertisement--------
 	IEnumerator ShowAdWhenReady(){
-		yield return new WaitForSeconds(1f);
+		yield return new WaitForSecondsRealtime(1f);
 		while (!Advertisement.isReady())
 		{
 			yield return null;

@@ -293,7 +293,7 @@ public class Lvl2 : MonoBehaviour {
 				ExplosionGO.GetComponent<AudioSource> ().Play ();
 				LevelPassFailFunc("fail");
 			}
-			CollisionDone=true;
+			CollisionDone = col.gameObject.tag=="Obstacle" || col.gameObject.tag=="2ndTrains";
 		}
     }
 
@@ -757,13 +757,14 @@ public class Lvl2 : MonoBehaviour {
 	void LevelPassFailFunc (string what) {
 		if (what == "pass") {
 			GameStop = true;
+			LevelPassFail = 1;
 			PlayerPrefs.SetInt ("COINS", PlayerPrefs.GetInt ("COINS") + GameController.XP + 250);
 			GameController.XP = 0;
 			if (GameController.LEVEL == PlayerPrefs.GetInt ("MAXLEVEL")) {
 				PlayerPrefs.SetInt ("MAXLEVEL", PlayerPrefs.GetInt ("MAXLEVEL") + 1);
-			}
-			if (PlayerPrefs.GetInt ("MAXLEVEL") % 3 == 0) {
-				PlayerPrefs.SetInt ("SKILLLEVEL", PlayerPrefs.GetInt ("SKILLLEVEL") + 1);
+				if (PlayerPrefs.GetInt ("MAXLEVEL") % 3 == 0) {
+					PlayerPrefs.SetInt ("SKILLLEVEL", PlayerPrefs.GetInt ("SKILLLEVEL") + 1);
+				}
 			}
 			PlayerPrefs.Save ();
 			ShowHideGUI (false);
@@ -772,6 +773,7 @@ public class Lvl2 : MonoBehaviour {
 			StartCoroutine (ShowPanelCO ("PanelPass"));
 		} else if (what == "fail") {
 			GameStop = true;
+			LevelPassFail = 2;
 			ShowHideGUI (false);
 			BlinkOff();
 			GameController.XP = 0;
@@ -1023,6 +1025,7 @@ public class Lvl2 : MonoBehaviour {
 		TimeLeft--;
 		Txt_Time.text = TimeLeft.ToString ();
 		yield return new WaitForSeconds (1f);
+		if (LevelPassFail != 0) yield break;
 		if (TimeLeft <= 0) {
 			LevelPassFailFunc ("fail1");
 		}
@@ -1057,7 +1060,7 @@ public class Lvl2 : MonoBehaviour {
 	}
 
 	IEnumerator ShowAdWhenReady () {
-		yield return new WaitForSeconds(1.0f);
+		yield return new WaitForSecondsRealtime(1.0f);
 		while (!Advertisement.isReady()) {
 			yield return null;
 		}

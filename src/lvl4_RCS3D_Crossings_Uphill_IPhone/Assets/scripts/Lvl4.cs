@@ -531,7 +531,7 @@ public class Lvl4 : MonoBehaviour {
 				LevelPassFailFunc("fail");
 			}
 			
-			CollisionDone = true;
+			CollisionDone = col.gameObject.tag == "Obstacle" || col.gameObject.tag == "2ndTrains";
 		}
 	}
 	
@@ -1435,13 +1435,14 @@ public class Lvl4 : MonoBehaviour {
 	void LevelPassFailFunc(string what) {
 		if (what == "pass") {
 			GameStop = true;
+			LevelPassFail = 1;
 			PlayerPrefs.SetInt("COINS", PlayerPrefs.GetInt("COINS") + GameController.XP + 250);
 			GameController.XP = 0;
 			if (GameController.LEVEL == PlayerPrefs.GetInt("MAXLEVEL") ) {
 				PlayerPrefs.SetInt("MAXLEVEL", PlayerPrefs.GetInt("MAXLEVEL") + 1);
-			}
-			if (PlayerPrefs.GetInt("MAXLEVEL") % 3 == 0) {
-				PlayerPrefs.SetInt("SKILLLEVEL", PlayerPrefs.GetInt("SKILLLEVEL") + 1);
+				if (PlayerPrefs.GetInt("MAXLEVEL") % 3 == 0) {
+					PlayerPrefs.SetInt("SKILLLEVEL", PlayerPrefs.GetInt("SKILLLEVEL") + 1);
+				}
 			}
 			PlayerPrefs.Save();
 			ShowHideGUI(false);
@@ -1451,6 +1452,7 @@ public class Lvl4 : MonoBehaviour {
 		}
 		else if (what == "fail") {
 			GameStop = true;
+			LevelPassFail = 2;
 			ShowHideGUI(false);
 			BlinkOff ();
 			GameController.XP = 0;
@@ -1728,6 +1730,7 @@ public class Lvl4 : MonoBehaviour {
 		TimeLeft -= 1;
 		Txt_Time.text = TimeLeft.ToString();
 		yield return new WaitForSeconds(1);
+		if (LevelPassFail != 0) yield break;
 		if (TimeLeft < 1) {
 			LevelPassFailFunc("fail1");
 		}
@@ -1762,7 +1765,7 @@ public class Lvl4 : MonoBehaviour {
 	}
 	
 	IEnumerator ShowAdWhenReady() {
-		yield return new WaitForSeconds(1f);
+		yield return new WaitForSecondsRealtime(1f);
 		while (!Advertisement.isReady()) {
 			yield return null;
 		}

@@ -365,7 +365,7 @@ namespace UnityEngine
             try { if (!c.routine.MoveNext()) return; }
             catch (Exception e) { Log("exception: " + e.Message); return; }
             c.realtime = c.routine.Current is WaitForSecondsRealtime;
-            c.resumeAt = c.routine.Current is WaitForSeconds w ? Time.now + w.seconds : c.routine.Current is WaitForSecondsRealtime r ? realTime + r.seconds : 0;
+            c.resumeAt = c.routine.Current switch { WaitForSeconds w => Time.now + w.seconds, WaitForSecondsRealtime r => realTime + r.seconds, _ => 0 };
             c.resumeFrame = frame + 1;
             routines.Add(c);
         }

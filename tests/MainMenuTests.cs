@@ -73,11 +73,12 @@ public class MainMenuTests
 
         // The showroom camera's slight turn is mirrored going back and turned again going forward.
         new Game().Do("click Btn_TrainSelection_Pressed", "click Btn_Next_Pressed");
-        Find("Camera2").transform.rotation = Quaternion.Euler(10, 345, 0);
+        var camera = Find("Camera2").transform;
+        camera.rotation = Quaternion.Euler(10, 345, 0);
         g.Do("click Btn_Previous_Pressed");
-        Assert.Equal((10.0, 15.0), (Math.Round(Find("Camera2").transform.localEulerAngles.x), Math.Round(Find("Camera2").transform.localEulerAngles.y)));
+        Assert.Equal((10.0, 15.0), (Math.Round(camera.localEulerAngles.x), Math.Round(camera.localEulerAngles.y)));
         g.Do("click Btn_Next_Pressed");
-        Assert.Equal((10.0, 345.0), (Math.Round(Find("Camera2").transform.localEulerAngles.x), Math.Round(Find("Camera2").transform.localEulerAngles.y)));
+        Assert.Equal((10.0, 345.0), (Math.Round(camera.localEulerAngles.x), Math.Round(camera.localEulerAngles.y)));
     }
 
     [Fact]

@@ -545,13 +545,11 @@ public class Lvl1 : MonoBehaviour
 	//------------------------------------------------------------
 	public void Event0()
 	{
-		string tempStr = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 	}
 
 	public void Event1()
 	{
-		string tempStr = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name)
@@ -702,7 +700,6 @@ public class Lvl1 : MonoBehaviour
 
 	public void Event2()
 	{
-		string tempStr = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name)
@@ -735,7 +732,6 @@ public class Lvl1 : MonoBehaviour
 
 	public void Event3()
 	{
-		string tempStr = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name)
@@ -770,7 +766,6 @@ public class Lvl1 : MonoBehaviour
 
 	public void Event4()
 	{
-		string tempStr = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name)
@@ -796,7 +791,6 @@ public class Lvl1 : MonoBehaviour
 
 	public void Event5()
 	{
-		string tempStr = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name)
@@ -815,7 +809,6 @@ public class Lvl1 : MonoBehaviour
 
 	public void Event6()
 	{
-		string tempStr = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name)
@@ -835,7 +828,6 @@ public class Lvl1 : MonoBehaviour
 
 	public void Event7()
 	{
-		string tempStr = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name)
@@ -854,13 +846,11 @@ public class Lvl1 : MonoBehaviour
 
 	public void Event8()
 	{
-		string tempStr = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 	}
 
 	public void Event9()
 	{
-		string tempStr = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 	}
 

@@ -806,13 +806,11 @@ public class Lvl3 : MonoBehaviour
 
     public void Event0()
     {
-        string CheckPath = moveRef.pathContainer.name;
         moveRef.moveToPath = true;
     }
 
     public void Event1()
     {
-        string CheckPath = moveRef.pathContainer.name;
         moveRef.moveToPath = true;
 
         switch (moveRef.pathContainer.name)
@@ -1122,7 +1120,6 @@ public class Lvl3 : MonoBehaviour
 
     public void Event2()
     {
-        string CheckPath = moveRef.pathContainer.name;
         moveRef.moveToPath = true;
 
         switch (moveRef.pathContainer.name)
@@ -1264,7 +1261,6 @@ public class Lvl3 : MonoBehaviour
 
     public void Event3()
     {
-        string CheckPath = moveRef.pathContainer.name;
         moveRef.moveToPath = true;
 
         switch (moveRef.pathContainer.name)
@@ -1393,7 +1389,6 @@ public class Lvl3 : MonoBehaviour
 
     public void Event4()
     {
-        string CheckPath = moveRef.pathContainer.name;
         moveRef.moveToPath = true;
 
         switch (moveRef.pathContainer.name)
@@ -1483,7 +1478,6 @@ public class Lvl3 : MonoBehaviour
 
     public void Event5()
     {
-        string CheckPath = moveRef.pathContainer.name;
         moveRef.moveToPath = true;
 
         switch (moveRef.pathContainer.name)
@@ -1539,7 +1533,6 @@ public class Lvl3 : MonoBehaviour
 
     public void Event6()
     {
-        string CheckPath = moveRef.pathContainer.name;
         moveRef.moveToPath = true;
 
         switch (moveRef.pathContainer.name)
@@ -1575,7 +1568,6 @@ public class Lvl3 : MonoBehaviour
 
     public void Event7()
     {
-        string CheckPath = moveRef.pathContainer.name;
         moveRef.moveToPath = true;
 
         switch (moveRef.pathContainer.name)
@@ -1607,7 +1599,6 @@ public class Lvl3 : MonoBehaviour
 
     public void Event8()
     {
-        string CheckPath = moveRef.pathContainer.name;
         moveRef.moveToPath = true;
 
         switch (moveRef.pathContainer.name)
@@ -1652,7 +1643,6 @@ public class Lvl3 : MonoBehaviour
 
     public void Event9()
     {
-        string CheckPath = moveRef.pathContainer.name;
         moveRef.moveToPath = true;
 
         switch (moveRef.pathContainer.name)
@@ -1676,7 +1666,6 @@ public class Lvl3 : MonoBehaviour
 
     public void Event10()
     {
-        string CheckPath = moveRef.pathContainer.name;
         moveRef.moveToPath = true;
 
         switch (moveRef.pathContainer.name)

@@ -669,7 +669,6 @@ public class Lvl4 : MonoBehaviour {
 	
 	//Event 0
 	public void Event0() {
-		string myPath = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 		switch (moveRef.pathContainer.name) {
 		case "Level4j":
@@ -708,7 +707,6 @@ public class Lvl4 : MonoBehaviour {
 	
 	//Event 1
 	public void Event1() {
-		string myPath = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 		switch (moveRef.pathContainer.name) {
 		case "Level4a":
@@ -900,7 +898,6 @@ public class Lvl4 : MonoBehaviour {
 	
 	//Event 2
 	public void Event2() {
-		string myPath = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 		switch (moveRef.pathContainer.name) {
 		case "Level4b":
@@ -1001,7 +998,6 @@ public class Lvl4 : MonoBehaviour {
 	
 	//Event 3
 	public void Event3() {
-		string myPath = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 		switch (moveRef.pathContainer.name) {
 		case "Level4b":
@@ -1072,7 +1068,6 @@ public class Lvl4 : MonoBehaviour {
 	//Event 4
 	public void Event4() 
 	{
-		string myPath = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 		switch (moveRef.pathContainer.name) {
 		case "Level4d":
@@ -1115,7 +1110,6 @@ public class Lvl4 : MonoBehaviour {
 	
 	//Event 5
 	public void Event5() {
-		string myPath = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 		switch (moveRef.pathContainer.name) {
 		case "Level4q":
@@ -1146,7 +1140,6 @@ public class Lvl4 : MonoBehaviour {
 	
 	//Event 6
 	public void Event6() {
-		string myPath = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 		switch (moveRef.pathContainer.name) {
 		case "Level4q":
@@ -1184,7 +1177,6 @@ public class Lvl4 : MonoBehaviour {
 	
 	//Event 7
 	public void Event7() {
-		string myPath = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 		switch (moveRef.pathContainer.name) {
 		case "Level4n":
@@ -1231,7 +1223,6 @@ public class Lvl4 : MonoBehaviour {
 	
 	//Event 8
 	public void Event8() {
-		string myPath = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 		switch (moveRef.pathContainer.name) {
 		case "Level4d":
@@ -1261,7 +1252,6 @@ public class Lvl4 : MonoBehaviour {
 	
 	//Event 9
 	public void Event9() {
-		string myPath = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 		switch (moveRef.pathContainer.name) {
 		case "Level4n":

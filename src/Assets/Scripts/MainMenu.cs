@@ -302,8 +302,6 @@ public class MainMenu : MonoBehaviour
             //Camera1 Spline Move Ref Set
             moveRef = Camera2Cover.GetComponent<splineMove>();
             
-            string CurrentWaypoint = moveRef.pathContainer.name;
-
             //Enable Autoo-Motion
             moveRef.moveToPath = true;
 
@@ -412,8 +410,6 @@ public class MainMenu : MonoBehaviour
 
             //Camera1 Spline Move Ref Set
             moveRef = Camera2Cover.GetComponent<splineMove>();
-
-            string CurrWaypoint = moveRef.pathContainer.name;
 
             //Enable Autoo-Motion
             moveRef.moveToPath = true;

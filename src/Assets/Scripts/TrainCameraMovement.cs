@@ -18,8 +18,6 @@ public class TrainCameraMovement : MonoBehaviour
     {
         if (CurrentCameraPosition == (int)Globals.CameraPostions.X1)
         {
-            string CurrentWaypoint = moveRef.pathContainer.name;
-
             //Enable Autoo-Motion
             moveRef.moveToPath = true;
 
@@ -35,8 +33,6 @@ public class TrainCameraMovement : MonoBehaviour
         }
         else if (CurrentCameraPosition == (int)Globals.CameraPostions.X2)
         {
-            string CurrentWaypoint = moveRef.pathContainer.name;
-
             //Enable Autoo-Motion
             moveRef.moveToPath = true;
 

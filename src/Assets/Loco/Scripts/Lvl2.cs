@@ -410,13 +410,11 @@ public class Lvl2 : MonoBehaviour {
 	}
 
     public void Event0() {
-        string ScriptName = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
     }
 
     public void Event1() {
 
-        string ScriptName = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name) {
@@ -522,7 +520,6 @@ public class Lvl2 : MonoBehaviour {
 		}
     }
     public void Event2() {
-        string ScriptName = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name) {
@@ -560,7 +557,6 @@ public class Lvl2 : MonoBehaviour {
     }
 
     public void Event3() {
-        string ScriptName = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name) {
@@ -589,7 +585,6 @@ public class Lvl2 : MonoBehaviour {
     }
 
     public void Event4() {
-        string ScriptName = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name) {
@@ -624,7 +619,6 @@ public class Lvl2 : MonoBehaviour {
     }
 
     public void Event5() {
-        string ScriptName = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;
 
 		switch (moveRef.pathContainer.name) {
@@ -646,22 +640,18 @@ public class Lvl2 : MonoBehaviour {
     }
 
     public void Event6() {
-        string ScriptName = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;	
     }
 
     public void Event7() {
-        string ScriptName = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;	
     }
 
     public void Event8() {
-        string ScriptName = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;	
     }
 
     public void Event9() {
-        string ScriptName = moveRef.pathContainer.name;
 		moveRef.moveToPath = true;	
     }
 

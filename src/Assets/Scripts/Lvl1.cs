@@ -129,8 +129,8 @@ public class Lvl1 : MonoBehaviour
 	public Text Txt_Time;
 	public Text Txt_Speed;
 	bool FlipFlop;
-	float temp1;
-	float temp2;
+	float SpeedGap;
+	float SpeedStep;
 	float WantedSpeed;
 	bool GameStop;
 	bool BrakeAlreadyApplied;
@@ -424,62 +424,62 @@ public class Lvl1 : MonoBehaviour
 			if (LocalWantedSpeed == WantedSpeed)
 			{
 				yield return new WaitForSeconds(0.25f);
-				temp1 = (float)Math.Round(LocalWantedSpeed - moveRef.speed, 1);
+				SpeedGap = (float)Math.Round(LocalWantedSpeed - moveRef.speed, 1);
 
 			//Calc Acceleration/ Deceleration Amount
-				if (temp1 < 0)
+				if (SpeedGap < 0)
 				{
-					if (temp1 * -1 > 10)
+					if (SpeedGap * -1 > 10)
 					{
-						temp2 = (float)Math.Round((temp1 * -1) / 50, 2);
+						SpeedStep = (float)Math.Round((SpeedGap * -1) / 50, 2);
 					}
-					else if (temp1 * -1 > 5 && temp1 * -1 <= 10)
+					else if (SpeedGap * -1 > 5 && SpeedGap * -1 <= 10)
 					{
-						temp2 = (float)Math.Round((temp1 * -1) / 30, 2);
+						SpeedStep = (float)Math.Round((SpeedGap * -1) / 30, 2);
 					}
-					else if (temp1 * -1 > 0 && temp1 * -1 <= 5)
+					else if (SpeedGap * -1 > 0 && SpeedGap * -1 <= 5)
 					{
-						temp2 = (float)Math.Round((temp1 * -1) / 15, 2);
+						SpeedStep = (float)Math.Round((SpeedGap * -1) / 15, 2);
 					}
 				}
 				else
 				{
-					if (temp1 > 10)
+					if (SpeedGap > 10)
 					{
-						temp2 = (float)Math.Round(temp1 / 50, 2);
+						SpeedStep = (float)Math.Round(SpeedGap / 50, 2);
 					}
-					else if (temp1 > 5 && temp1 <= 10)
+					else if (SpeedGap > 5 && SpeedGap <= 10)
 					{
-						temp2 = (float)Math.Round(temp1 / 30, 2);
+						SpeedStep = (float)Math.Round(SpeedGap / 30, 2);
 					}
-					else if (temp1 > 0 && temp1 <= 5)
+					else if (SpeedGap > 0 && SpeedGap <= 5)
 					{
-						temp2 = (float)Math.Round(temp1 / 15, 2);
+						SpeedStep = (float)Math.Round(SpeedGap / 15, 2);
 					}
 				}
 
-			//Normalize temp1 (all values must be >= 0)
-				if (temp1 < 0)
+			//Normalize SpeedGap (all values must be >= 0)
+				if (SpeedGap < 0)
 				{
-					temp1 = temp1 * -1;
+					SpeedGap = SpeedGap * -1;
 				}
 			//Apply Acceleration/ Deceleration
 				if (moveRef.speed > LocalWantedSpeed) //Decelerate
 				{
-					moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed - temp2), 1));
+					moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed - SpeedStep), 1));
 				}
 				else //Accelerate
 				{
-					moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed + temp2), 1));
+					moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed + SpeedStep), 1));
 				}
 					
 			//Determine if more Acceleration/ Deceleration is necessary
-				temp1 = moveRef.speed - LocalWantedSpeed;
-				if (temp1 < 0) 
+				SpeedGap = moveRef.speed - LocalWantedSpeed;
+				if (SpeedGap < 0) 
 				{
-					temp1 = temp1 * -1;
+					SpeedGap = SpeedGap * -1;
 				}
-				if (temp1 > 0.8f)
+				if (SpeedGap > 0.8f)
 				{
 					StartCoroutine(ChangeSpeedCO(LocalWantedSpeed));
 				}
@@ -500,42 +500,42 @@ public class Lvl1 : MonoBehaviour
 		Txt_Speed.text = Math.Round(moveRef.speed * 8, 1) + " Km/h";
 
 		yield return new WaitForSeconds(0.25f);
-		temp1 = (float)Math.Round(moveRef.speed, 1);
+		SpeedGap = (float)Math.Round(moveRef.speed, 1);
 
 		//Calc Deceleration Amount
-		if (temp1 > 10)
+		if (SpeedGap > 10)
 		{
-			temp2 = (float)Math.Round(temp1 / 30, 2);
+			SpeedStep = (float)Math.Round(SpeedGap / 30, 2);
 		}
-		else if (temp1 > 5 && temp1 <= 10)
+		else if (SpeedGap > 5 && SpeedGap <= 10)
 		{
-			temp2 = (float)Math.Round(temp1 / 20, 2);
+			SpeedStep = (float)Math.Round(SpeedGap / 20, 2);
 		}
-		else if (temp1 > 2 && temp1 <= 5)
+		else if (SpeedGap > 2 && SpeedGap <= 5)
 		{
-			temp2 = (float)Math.Round(temp1 / 8, 2);
+			SpeedStep = (float)Math.Round(SpeedGap / 8, 2);
 		}
-		else if (temp1 > 0 && temp1 <= 2)
+		else if (SpeedGap > 0 && SpeedGap <= 2)
 		{
-			temp2 = (float)Math.Round(temp1 / 3, 2);
+			SpeedStep = (float)Math.Round(SpeedGap / 3, 2);
 		}
 		//Apply Deceleration
 		if (moveRef.speed > 0f) //Decelerate
 		{
-			moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed - temp2), 1));
+			moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed - SpeedStep), 1));
 		}
 		else //Accelerate (NOT POSSIBLE)
 		{
-			moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed + temp2), 1));
+			moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed + SpeedStep), 1));
 		}
 
 		//Determine if more Deceleration is necessary
-		temp1 = moveRef.speed;
-		if (temp1 > 0.8f && Slider.GetComponent<Slider>().value == 0)
+		SpeedGap = moveRef.speed;
+		if (SpeedGap > 0.8f && Slider.GetComponent<Slider>().value == 0)
 		{
 			StartCoroutine(BrakePressedCO());
 		}
-		else if (temp1 <= 0.8f && Slider.GetComponent<Slider>().value == 0)
+		else if (SpeedGap <= 0.8f && Slider.GetComponent<Slider>().value == 0)
 		{
 			moveRef.ChangeSpeed(0.0f);
 			Txt_Speed.text = Math.Round(moveRef.speed * 8, 1) + " Km/h";

@@ -91,7 +91,7 @@ public class Lvl3 : MonoBehaviour
     bool CountDownTimerBool;
     int TrainCameraCurrentPosition = 1;
     public Text Txt_XPTransition, Txt_XP, Txt_Time, Txt_Speed;
-    float temp1, temp2, WantedSpeed;
+    float SpeedGap, SpeedStep, WantedSpeed;
     bool GameStop, BrakeAlreadyApplied;
     Vector3 DummyV3;
 
@@ -683,64 +683,64 @@ public class Lvl3 : MonoBehaviour
             if (LocalWantedSpeed == WantedSpeed)
             {
                 yield return new WaitForSeconds(0.25f);
-                temp1 = (float)Math.Round((LocalWantedSpeed - moveRef.speed), 1);
+                SpeedGap = (float)Math.Round((LocalWantedSpeed - moveRef.speed), 1);
 
-                if (temp1 < 0)
+                if (SpeedGap < 0)
                 {
-                    if (temp1 * -1 > 10)
+                    if (SpeedGap * -1 > 10)
                     {
-                        temp2 = (float)Math.Round((temp1 * -1) / 50, 2);
+                        SpeedStep = (float)Math.Round((SpeedGap * -1) / 50, 2);
                     }
 
-                    else if (temp1 * -1 > 5 && temp1 * -1 <= 10)
+                    else if (SpeedGap * -1 > 5 && SpeedGap * -1 <= 10)
                     {
-                        temp2 = (float)Math.Round((temp1 * -1) / 30, 2);
+                        SpeedStep = (float)Math.Round((SpeedGap * -1) / 30, 2);
                     }
 
-                    else if (temp1 * -1 > 0 && temp1 * -1 <= 5)
+                    else if (SpeedGap * -1 > 0 && SpeedGap * -1 <= 5)
                     {
-                        temp2 = (float)Math.Round((temp1 * -1) / 15, 2);
+                        SpeedStep = (float)Math.Round((SpeedGap * -1) / 15, 2);
                     }
                 }
 
-                else if (temp1 > 10)
+                else if (SpeedGap > 10)
                 {
-                    temp2 = (float)Math.Round((temp1) / 50, 2);
+                    SpeedStep = (float)Math.Round((SpeedGap) / 50, 2);
                 }
 
-                else if (temp1 > 5 && temp1 <= 10)
+                else if (SpeedGap > 5 && SpeedGap <= 10)
                 {
-                    temp2 = (float)Math.Round((temp1) / 30, 2);
+                    SpeedStep = (float)Math.Round((SpeedGap) / 30, 2);
                 }
 
-                else if (temp1 > 0 && temp1 <= 5)
+                else if (SpeedGap > 0 && SpeedGap <= 5)
                 {
-                    temp2 = (float)Math.Round((temp1) / 15, 2);
+                    SpeedStep = (float)Math.Round((SpeedGap) / 15, 2);
                 }
 
-                if (temp1 < 0)
+                if (SpeedGap < 0)
                 {
-                    temp1 = (temp1 * -1);
+                    SpeedGap = (SpeedGap * -1);
                 }
 
                 if (moveRef.speed > LocalWantedSpeed)
                 {
-                    moveRef.ChangeSpeed((float)Math.Round(moveRef.speed - temp2, 1));
+                    moveRef.ChangeSpeed((float)Math.Round(moveRef.speed - SpeedStep, 1));
                 }
 
                 else
                 {
-                    moveRef.ChangeSpeed((float)Math.Round(moveRef.speed + temp2, 1));
+                    moveRef.ChangeSpeed((float)Math.Round(moveRef.speed + SpeedStep, 1));
                 }
 
-                temp1 = moveRef.speed - LocalWantedSpeed;
+                SpeedGap = moveRef.speed - LocalWantedSpeed;
                 
-                if (temp1 < 0)
+                if (SpeedGap < 0)
                 {
-                    temp1 = (temp1 * -1);
+                    SpeedGap = (SpeedGap * -1);
                 }
 
-                if (temp1 > 0.8f)
+                if (SpeedGap > 0.8f)
                 {
                     StartCoroutine(ChangeSpeedCO(LocalWantedSpeed));
                 }
@@ -758,46 +758,46 @@ public class Lvl3 : MonoBehaviour
     {
         Txt_Speed.text = Math.Round(moveRef.speed * 8, 1).ToString() + " Km/h";
         yield return new WaitForSeconds(0.25f);
-        temp1 = (float)Math.Round(moveRef.speed, 1);
+        SpeedGap = (float)Math.Round(moveRef.speed, 1);
 
-        if (temp1 > 10)
+        if (SpeedGap > 10)
         {
-            temp2 = (float)Math.Round((temp1) / 30, 2);
+            SpeedStep = (float)Math.Round((SpeedGap) / 30, 2);
         }
 
-        else if (temp1 > 5 && temp1 <= 10)
+        else if (SpeedGap > 5 && SpeedGap <= 10)
         {
-            temp2 = (float)Math.Round((temp1) / 20, 2);
+            SpeedStep = (float)Math.Round((SpeedGap) / 20, 2);
         }
 
-        else if (temp1 > 2 && temp1 <= 5)
+        else if (SpeedGap > 2 && SpeedGap <= 5)
         {
-            temp2 = (float)Math.Round((temp1) / 8, 2);
+            SpeedStep = (float)Math.Round((SpeedGap) / 8, 2);
         }
 
-        else if (temp1 > 0 && temp1 <= 2.0f)
+        else if (SpeedGap > 0 && SpeedGap <= 2.0f)
         {
-            temp2 = (float)Math.Round((temp1) / 3, 2);
+            SpeedStep = (float)Math.Round((SpeedGap) / 3, 2);
         }
 
         if (moveRef.speed > 0)
         {
-            moveRef.ChangeSpeed((float)Math.Round(moveRef.speed - temp2, 1));
+            moveRef.ChangeSpeed((float)Math.Round(moveRef.speed - SpeedStep, 1));
         }
 
         else
         {
-            moveRef.ChangeSpeed((float)Math.Round(moveRef.speed + temp2, 1));
+            moveRef.ChangeSpeed((float)Math.Round(moveRef.speed + SpeedStep, 1));
         }
 
-        temp1 = moveRef.speed;
+        SpeedGap = moveRef.speed;
 
-        if (temp1 > 0.8f && Slider.GetComponent<Slider>().value == 0)
+        if (SpeedGap > 0.8f && Slider.GetComponent<Slider>().value == 0)
         {
             StartCoroutine(BrakePressedCO());
         }
 
-        else if (temp1 <= 0.8f && Slider.GetComponent<Slider>().value == 0)
+        else if (SpeedGap <= 0.8f && Slider.GetComponent<Slider>().value == 0)
         {
             moveRef.ChangeSpeed(0);
             Txt_Speed.text = Math.Round(moveRef.speed * 8, 1).ToString() + " Km/h";

@@ -576,51 +576,51 @@ public class Lvl4 : MonoBehaviour {
 		StartCoroutine(ChangeSpeedCO(WantedSpeed));
 	}
 	
-	private float temp1, temp2, WantedSpeed;
+	private float SpeedGap, SpeedStep, WantedSpeed;
 	private bool GameStop = false;
 	IEnumerator ChangeSpeedCO(float LocalWantedSpeed) {
 		if (GameStop == false) {
 			Txt_Speed.text = Math.Round(moveRef.speed * 10f , 1).ToString() + " Km/h";
 			if (LocalWantedSpeed == WantedSpeed) {
 				yield return new WaitForSeconds(0.25f);
-				temp1 =(float) Math.Round(LocalWantedSpeed - moveRef.speed,1);
-				if (temp1 < 0) {
-					if (temp1 * -1f > 10) {
-						temp2 =(float) Math.Round(temp1 * -1f / 50f,2);
+				SpeedGap =(float) Math.Round(LocalWantedSpeed - moveRef.speed,1);
+				if (SpeedGap < 0) {
+					if (SpeedGap * -1f > 10) {
+						SpeedStep =(float) Math.Round(SpeedGap * -1f / 50f,2);
 					}
-					else if (temp1 * -1f > 5 && temp1 * -1f <= 10) {
-						temp2 =(float) Math.Round(temp1 * -1f / 30f,2);
+					else if (SpeedGap * -1f > 5 && SpeedGap * -1f <= 10) {
+						SpeedStep =(float) Math.Round(SpeedGap * -1f / 30f,2);
 					}
-					else if (temp1 * -1f > 0 && temp1 * -1f <= 5) {
-						temp2 =(float) Math.Round(temp1 * -1f / 15f,2);
+					else if (SpeedGap * -1f > 0 && SpeedGap * -1f <= 5) {
+						SpeedStep =(float) Math.Round(SpeedGap * -1f / 15f,2);
 					}
 				}
 				else {
-					if (temp1 >10) {
-						temp2 =(float) Math.Round(temp1 / 50f,2);
+					if (SpeedGap >10) {
+						SpeedStep =(float) Math.Round(SpeedGap / 50f,2);
 					}
-					else if (temp1 > 5 && temp1 <= 10) {
-						temp2 =(float) Math.Round(temp1 / 30f,2);
+					else if (SpeedGap > 5 && SpeedGap <= 10) {
+						SpeedStep =(float) Math.Round(SpeedGap / 30f,2);
 					}
-					else if (temp1 > 0 && temp1 <= 5) {
-						temp2 =(float) Math.Round(temp1 / 15f,2);
+					else if (SpeedGap > 0 && SpeedGap <= 5) {
+						SpeedStep =(float) Math.Round(SpeedGap / 15f,2);
 					}	
 				}					
-				if (temp1 < 0) {
-					temp1 = temp1 * -1f;
+				if (SpeedGap < 0) {
+					SpeedGap = SpeedGap * -1f;
 				}
 				if (moveRef.speed > LocalWantedSpeed) {
-					moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed - temp2),1));
+					moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed - SpeedStep),1));
 				}
 				else {
-					moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed + temp2),1));
+					moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed + SpeedStep),1));
 				}		
-				temp1 = moveRef.speed - LocalWantedSpeed;
+				SpeedGap = moveRef.speed - LocalWantedSpeed;
 				
-				if (temp1 < 0) {
-					temp1 = temp1 * -1f;
+				if (SpeedGap < 0) {
+					SpeedGap = SpeedGap * -1f;
 				}
-				if (temp1 > 0.8f) {
+				if (SpeedGap > 0.8f) {
 					StartCoroutine(ChangeSpeedCO(LocalWantedSpeed));
 				}
 				else if (LocalWantedSpeed == 0) {
@@ -635,33 +635,33 @@ public class Lvl4 : MonoBehaviour {
 	IEnumerator BrakePressedCO() {
 		Txt_Speed.text = Math.Round(moveRef.speed * 8f , 1).ToString() + " Km/h";
 		yield return new WaitForSeconds(0.25f);
-		temp1 =(float) Math.Round(moveRef.speed, 1);
+		SpeedGap =(float) Math.Round(moveRef.speed, 1);
 		
-		if (temp1 > 10) {
-			temp2 =(float) Math.Round(temp1 / 30,2);
+		if (SpeedGap > 10) {
+			SpeedStep =(float) Math.Round(SpeedGap / 30,2);
 		}
-		else if (temp1 > 5 && temp1 <= 10) {
-			temp2 =(float) Math.Round(temp1 / 20,2);
+		else if (SpeedGap > 5 && SpeedGap <= 10) {
+			SpeedStep =(float) Math.Round(SpeedGap / 20,2);
 		}
-		else if (temp1 > 2 && temp1 <= 5) {
-			temp2 =(float) Math.Round(temp1 / 8,2);
+		else if (SpeedGap > 2 && SpeedGap <= 5) {
+			SpeedStep =(float) Math.Round(SpeedGap / 8,2);
 		}
-		else if (temp1 > 0 && temp1 <= 2) {
-			temp2 =(float) Math.Round(temp1 / 3,2);
+		else if (SpeedGap > 0 && SpeedGap <= 2) {
+			SpeedStep =(float) Math.Round(SpeedGap / 3,2);
 		}
 		if (moveRef.speed > 0) {
-			moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed - temp2),1));
+			moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed - SpeedStep),1));
 		}
 		else {
-			moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed + temp2),1));
+			moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed + SpeedStep),1));
 		}
 			
-		temp1 = moveRef.speed;
+		SpeedGap = moveRef.speed;
 		
-		if (temp1 > 0.8f && Slider.GetComponent<Slider>().value == 0) {
+		if (SpeedGap > 0.8f && Slider.GetComponent<Slider>().value == 0) {
 			StartCoroutine(BrakePressedCO());
 		}
-		else if (temp1 <= 0.8f && Slider.GetComponent<Slider>().value == 0) {
+		else if (SpeedGap <= 0.8f && Slider.GetComponent<Slider>().value == 0) {
 			moveRef.ChangeSpeed(0);
 			Txt_Speed.text = Math.Round(moveRef.speed * 8f , 1).ToString() + " Km/h";
 		}

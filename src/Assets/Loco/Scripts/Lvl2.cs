@@ -104,8 +104,8 @@ public class Lvl2 : MonoBehaviour {
 	public Text Txt_Time;
 	public Text Txt_Speed;
 
-	private float temp1;
-	private float temp2;
+	private float SpeedGap;
+	private float SpeedStep;
 	private float WantedSpeed;
 	private int TrainCameraCurrentPosition = 1;
 	private bool GameStop;
@@ -340,38 +340,38 @@ public class Lvl2 : MonoBehaviour {
 			Txt_Speed.text = System.Math.Round ((moveRef.speed * 8), 1) + " Km/h";
 			if (LocalWantedSpeed == WantedSpeed) {
 				yield return new WaitForSeconds (0.25f);
-				temp1 = (float)(System.Math.Round (LocalWantedSpeed - moveRef.speed, 1));
-				if (temp1 < 0) {
-					if (temp1 * -1 > 10) {
-						temp2 = (float)(System.Math.Round (temp1 * -1 / 50, 2));
-					} else if (temp1 * -1 > 5 && temp1 * -1 <= 10) {
-						temp2 = (float)(System.Math.Round (temp1 * -1 / 30, 2));
-					} else if (temp1 * -1 > 0 && temp1 * -1 <= 5) {
-						temp2 = (float)(System.Math.Round (temp1 * -1 / 15, 2));
+				SpeedGap = (float)(System.Math.Round (LocalWantedSpeed - moveRef.speed, 1));
+				if (SpeedGap < 0) {
+					if (SpeedGap * -1 > 10) {
+						SpeedStep = (float)(System.Math.Round (SpeedGap * -1 / 50, 2));
+					} else if (SpeedGap * -1 > 5 && SpeedGap * -1 <= 10) {
+						SpeedStep = (float)(System.Math.Round (SpeedGap * -1 / 30, 2));
+					} else if (SpeedGap * -1 > 0 && SpeedGap * -1 <= 5) {
+						SpeedStep = (float)(System.Math.Round (SpeedGap * -1 / 15, 2));
 					}
 				} else {
-					if (temp1 > 10) {
-						temp2 = (float)(System.Math.Round (temp1 / 50, 2));
-					} else if (temp1 > 5 && temp1 <= 10) {
-						temp2 = (float)(System.Math.Round (temp1 / 30, 2));
-					} else if (temp1 > 0 && temp1 <= 5) {
-						temp2 = (float)(System.Math.Round (temp1 / 15, 2));
+					if (SpeedGap > 10) {
+						SpeedStep = (float)(System.Math.Round (SpeedGap / 50, 2));
+					} else if (SpeedGap > 5 && SpeedGap <= 10) {
+						SpeedStep = (float)(System.Math.Round (SpeedGap / 30, 2));
+					} else if (SpeedGap > 0 && SpeedGap <= 5) {
+						SpeedStep = (float)(System.Math.Round (SpeedGap / 15, 2));
 					}
 				}
 
-				if (temp1 < 0) {
-					temp1 *= -1;
+				if (SpeedGap < 0) {
+					SpeedGap *= -1;
 				}
 				if (moveRef.speed > LocalWantedSpeed) {
-					moveRef.ChangeSpeed ((float)(System.Math.Round (moveRef.speed - temp2, 1)));
+					moveRef.ChangeSpeed ((float)(System.Math.Round (moveRef.speed - SpeedStep, 1)));
 				} else {
-					moveRef.ChangeSpeed ((float)(System.Math.Round (moveRef.speed + temp2, 1)));
+					moveRef.ChangeSpeed ((float)(System.Math.Round (moveRef.speed + SpeedStep, 1)));
 				}
-				temp1 = moveRef.speed - LocalWantedSpeed;
-				if (temp1 < 0) {
-					temp1 *= -1;
+				SpeedGap = moveRef.speed - LocalWantedSpeed;
+				if (SpeedGap < 0) {
+					SpeedGap *= -1;
 				}
-				if (temp1 > 0.8f) {
+				if (SpeedGap > 0.8f) {
 					StartCoroutine(ChangeSpeedCO(LocalWantedSpeed));
 				} else if (LocalWantedSpeed == 0) {
 					moveRef.ChangeSpeed (0);
@@ -384,26 +384,26 @@ public class Lvl2 : MonoBehaviour {
 	IEnumerator BrakePressedCO() {
 		Txt_Speed.text = System.Math.Round ((moveRef.speed * 8), 1) + " Km/h";
 		yield return new WaitForSeconds(0.25f);
-		temp1 = (float)(System.Math.Round (moveRef.speed, 1)); 
-		if (temp1 > 10) {
-			temp2 = (float)(System.Math.Round (temp1 / 30, 2));
-		} else if (temp1 > 5 && temp1 <= 10) {
-			temp2 = (float)(System.Math.Round (temp1 / 20, 2));
-		} else if (temp1 > 2 && temp1 <= 5) {
-			temp2 = (float)(System.Math.Round (temp1 / 8, 2));
-		} else if (temp1 > 0 && temp1 <= 2) {
-			temp2 = (float)(System.Math.Round (temp1 / 3, 2));
+		SpeedGap = (float)(System.Math.Round (moveRef.speed, 1)); 
+		if (SpeedGap > 10) {
+			SpeedStep = (float)(System.Math.Round (SpeedGap / 30, 2));
+		} else if (SpeedGap > 5 && SpeedGap <= 10) {
+			SpeedStep = (float)(System.Math.Round (SpeedGap / 20, 2));
+		} else if (SpeedGap > 2 && SpeedGap <= 5) {
+			SpeedStep = (float)(System.Math.Round (SpeedGap / 8, 2));
+		} else if (SpeedGap > 0 && SpeedGap <= 2) {
+			SpeedStep = (float)(System.Math.Round (SpeedGap / 3, 2));
 		} 
 		if (moveRef.speed > 0) {
-			moveRef.ChangeSpeed ((float)(System.Math.Round (moveRef.speed - temp2, 1)));
+			moveRef.ChangeSpeed ((float)(System.Math.Round (moveRef.speed - SpeedStep, 1)));
 		} else {
-			moveRef.ChangeSpeed ((float)(System.Math.Round (moveRef.speed + temp2, 1)));
+			moveRef.ChangeSpeed ((float)(System.Math.Round (moveRef.speed + SpeedStep, 1)));
 		}
 
-		temp1 = moveRef.speed;
-		if (temp1 > 0.8f && Slider.GetComponent<Slider> ().value == 0) {
+		SpeedGap = moveRef.speed;
+		if (SpeedGap > 0.8f && Slider.GetComponent<Slider> ().value == 0) {
 			StartCoroutine (BrakePressedCO ());
-		} else if (temp1 <= 0.8f && Slider.GetComponent<Slider> ().value == 0) {
+		} else if (SpeedGap <= 0.8f && Slider.GetComponent<Slider> ().value == 0) {
 			moveRef.ChangeSpeed (0);
 			Txt_Speed.text = System.Math.Round ((moveRef.speed * 8), 1) + " Km/h";
 		}

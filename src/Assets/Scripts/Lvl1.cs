@@ -466,11 +466,11 @@ public class Lvl1 : MonoBehaviour
 			//Apply Acceleration/ Deceleration
 				if (moveRef.speed > LocalWantedSpeed) //Decelerate
 				{
-					moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed - SpeedStep), 1));
+					moveRef.ChangeSpeed((float)Math.Round(moveRef.speed - SpeedStep, 1));
 				}
 				else //Accelerate
 				{
-					moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed + SpeedStep), 1));
+					moveRef.ChangeSpeed((float)Math.Round(moveRef.speed + SpeedStep, 1));
 				}
 					
 			//Determine if more Acceleration/ Deceleration is necessary
@@ -522,11 +522,11 @@ public class Lvl1 : MonoBehaviour
 		//Apply Deceleration
 		if (moveRef.speed > 0f) //Decelerate
 		{
-			moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed - SpeedStep), 1));
+			moveRef.ChangeSpeed((float)Math.Round(moveRef.speed - SpeedStep, 1));
 		}
 		else //Accelerate (NOT POSSIBLE)
 		{
-			moveRef.ChangeSpeed((float)Math.Round((double)(moveRef.speed + SpeedStep), 1));
+			moveRef.ChangeSpeed((float)Math.Round(moveRef.speed + SpeedStep, 1));
 		}
 
 		//Determine if more Deceleration is necessary

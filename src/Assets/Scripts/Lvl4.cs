@@ -610,10 +610,10 @@ public class Lvl4 : MonoBehaviour {
 					SpeedGap = SpeedGap * -1f;
 				}
 				if (moveRef.speed > LocalWantedSpeed) {
-					moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed - SpeedStep),1));
+					moveRef.ChangeSpeed((float) Math.Round(moveRef.speed - SpeedStep,1));
 				}
 				else {
-					moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed + SpeedStep),1));
+					moveRef.ChangeSpeed((float) Math.Round(moveRef.speed + SpeedStep,1));
 				}		
 				SpeedGap = moveRef.speed - LocalWantedSpeed;
 				
@@ -650,10 +650,10 @@ public class Lvl4 : MonoBehaviour {
 			SpeedStep =(float) Math.Round(SpeedGap / 3,2);
 		}
 		if (moveRef.speed > 0) {
-			moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed - SpeedStep),1));
+			moveRef.ChangeSpeed((float) Math.Round(moveRef.speed - SpeedStep,1));
 		}
 		else {
-			moveRef.ChangeSpeed((float) Math.Round((float)(moveRef.speed + SpeedStep),1));
+			moveRef.ChangeSpeed((float) Math.Round(moveRef.speed + SpeedStep,1));
 		}
 			
 		SpeedGap = moveRef.speed;

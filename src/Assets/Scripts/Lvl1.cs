@@ -159,9 +159,7 @@ public class Lvl1 : MonoBehaviour
 
 			for (int i = 0; i < 2; i++)
 			{
-				Material mats2 = TrainBoggies[i].GetComponent<Renderer>().material;
-				mats2 = BoggyMats[0];
-				TrainBoggies[i].GetComponent<Renderer>().material = mats2;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[0];
 			}
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 2)
@@ -173,9 +171,7 @@ public class Lvl1 : MonoBehaviour
 
 			for (int i = 0; i < 2; i++)
 			{
-				Material mats2 = TrainBoggies[i].GetComponent<Renderer>().material;
-				mats2 = BoggyMats[1];
-				TrainBoggies[i].GetComponent<Renderer>().material = mats2;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[1];
 			}
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 3)
@@ -184,9 +180,7 @@ public class Lvl1 : MonoBehaviour
 
 			for (int i = 0; i < 2; i++)
 			{
-				Material mats2 = TrainBoggies[i].GetComponent<Renderer>().material;
-				mats2 = BoggyMats[2];
-				TrainBoggies[i].GetComponent<Renderer>().material = mats2;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[2];
 			}
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 4)
@@ -198,9 +192,7 @@ public class Lvl1 : MonoBehaviour
 
 			for (int i = 0; i < 2; i++)
 			{
-				Material mats2 = TrainBoggies[i].GetComponent<Renderer>().material;
-				mats2 = BoggyMats[3];
-				TrainBoggies[i].GetComponent<Renderer>().material = mats2;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[3];
 			}
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 5)
@@ -213,9 +205,7 @@ public class Lvl1 : MonoBehaviour
 
 			for (int i = 0; i < 2; i++)
 			{
-				Material mats2 = TrainBoggies[i].GetComponent<Renderer>().material;
-				mats2 = BoggyMats[4];
-				TrainBoggies[i].GetComponent<Renderer>().material = mats2;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[4];
 			}
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 6)
@@ -228,9 +218,7 @@ public class Lvl1 : MonoBehaviour
 
 			for (int i = 0; i < 2; i++)
 			{
-				Material mats2 = TrainBoggies[i].GetComponent<Renderer>().material;
-				mats2 = BoggyMats[5];
-				TrainBoggies[i].GetComponent<Renderer>().material = mats2;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[5];
 			}
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 7)
@@ -242,9 +230,7 @@ public class Lvl1 : MonoBehaviour
 
 			for (int i = 0; i < 2; i++)
 			{
-				Material mats2 = TrainBoggies[i].GetComponent<Renderer>().material;
-				mats2 = BoggyMats[6];
-				TrainBoggies[i].GetComponent<Renderer>().material = mats2;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[6];
 			}
 		}
 

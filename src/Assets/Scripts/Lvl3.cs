@@ -114,9 +114,7 @@ public class Lvl3 : MonoBehaviour
 
             for (int i = 0; i < 2; i++)
             {
-                Material Mat1 = TrainBoggies[i].GetComponent<Renderer>().material;
-                Mat1 = BoggyMats[0];
-                TrainBoggies[i].GetComponent<Renderer>().material = Mat1;
+                TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[0];
             }
         }
 
@@ -129,9 +127,7 @@ public class Lvl3 : MonoBehaviour
 
             for (int i = 0; i < 2; i++)
             {
-                Material Mat1 = TrainBoggies[i].GetComponent<Renderer>().material;
-                Mat1 = BoggyMats[1];
-                TrainBoggies[i].GetComponent<Renderer>().material = Mat1;
+                TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[1];
             }
         }
 
@@ -141,9 +137,7 @@ public class Lvl3 : MonoBehaviour
 
             for (int i = 0; i < 2; i++)
             {
-                Material Mat1 = TrainBoggies[i].GetComponent<Renderer>().material;
-                Mat1 = BoggyMats[2];
-                TrainBoggies[i].GetComponent<Renderer>().material = Mat1;
+                TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[2];
             }
         }
 
@@ -156,9 +150,7 @@ public class Lvl3 : MonoBehaviour
 
             for (int i = 0; i < 2; i++)
             {
-                Material Mat1 = TrainBoggies[i].GetComponent<Renderer>().material;
-                Mat1 = BoggyMats[3];
-                TrainBoggies[i].GetComponent<Renderer>().material = Mat1;
+                TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[3];
             }
         }
 
@@ -172,9 +164,7 @@ public class Lvl3 : MonoBehaviour
 
             for (int i = 0; i < 2; i++)
             {
-                Material Mat1 = TrainBoggies[i].GetComponent<Renderer>().material;
-                Mat1 = BoggyMats[4];
-                TrainBoggies[i].GetComponent<Renderer>().material = Mat1;
+                TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[4];
             }
         }
 
@@ -188,9 +178,7 @@ public class Lvl3 : MonoBehaviour
 
             for (int i = 0; i < 2; i++)
             {
-                Material Mat1 = TrainBoggies[i].GetComponent<Renderer>().material;
-                Mat1 = BoggyMats[5];
-                TrainBoggies[i].GetComponent<Renderer>().material = Mat1;
+                TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[5];
             }
         }
 
@@ -203,9 +191,7 @@ public class Lvl3 : MonoBehaviour
 
             for (int i = 0; i < 2; i++)
             {
-                Material Mat1 = TrainBoggies[i].GetComponent<Renderer>().material;
-                Mat1 = BoggyMats[6];
-                TrainBoggies[i].GetComponent<Renderer>().material = Mat1;
+                TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[6];
             }
         }
 

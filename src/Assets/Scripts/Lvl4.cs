@@ -196,9 +196,7 @@ public class Lvl4 : MonoBehaviour {
 			TrainEngine1Mats[1] = TrainMats[1];
 			TrainEngine1.GetComponent<Renderer>().materials = TrainEngine1Mats;
 			for (int i = 0; i < 2; i ++) {
-				Material aMat = TrainBoggies[i].GetComponent<Renderer>().material;
-				aMat = BoggyMats[0];
-				TrainBoggies[i].GetComponent<Renderer>().material = aMat;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[0];
 			}
 		}
 		 else if  (PlayerPrefs.GetInt("SelectedTrain") == 2) {
@@ -207,17 +205,13 @@ public class Lvl4 : MonoBehaviour {
 			TrainEngine1Mats[0] = TrainMats[6];
 			TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials = TrainEngine1Mats;
 			for (int i = 0; i < 2; i ++) {
-				Material aMat = TrainBoggies[i].GetComponent<Renderer>().material;
-				aMat = BoggyMats[1];
-				TrainBoggies[i].GetComponent<Renderer>().material = aMat;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[1];
 			}
 		}
 		else if  (PlayerPrefs.GetInt("SelectedTrain") == 3) {
 			TrainEngine3.SetActive(true);
 			for (int i = 0; i < 2; i ++) {
-				Material aMat = TrainBoggies[i].GetComponent<Renderer>().material;
-				aMat = BoggyMats[2];
-				TrainBoggies[i].GetComponent<Renderer>().material = aMat;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[2];
 			}
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 4) {
@@ -226,9 +220,7 @@ public class Lvl4 : MonoBehaviour {
 			TrainEngine1Mats[0] = TrainMats[7];
 			TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials = TrainEngine1Mats;
 			for (int i = 0; i < 2; i ++) {
-				Material aMat = TrainBoggies[i].GetComponent<Renderer>().material;
-				aMat = BoggyMats[3];
-				TrainBoggies[i].GetComponent<Renderer>().material = aMat;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[3];
 			}
 		}
 		else if  (PlayerPrefs.GetInt("SelectedTrain") == 5) {
@@ -238,9 +230,7 @@ public class Lvl4 : MonoBehaviour {
 			TrainEngine1Mats[1] = TrainMats[3];
 			TrainEngine1.GetComponent<Renderer>().materials = TrainEngine1Mats;
 			for (int i = 0; i < 2; i ++) {
-				Material aMat = TrainBoggies[i].GetComponent<Renderer>().material;
-				aMat = BoggyMats[4];
-				TrainBoggies[i].GetComponent<Renderer>().material = aMat;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[4];
 			}
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 6) {
@@ -250,9 +240,7 @@ public class Lvl4 : MonoBehaviour {
 			TrainEngine1Mats[1] = TrainMats[5];
 			TrainEngine1.GetComponent<Renderer>().materials = TrainEngine1Mats;
 			for (int i = 0; i < 2; i ++) {
-				Material aMat = TrainBoggies[i].GetComponent<Renderer>().material;
-				aMat = BoggyMats[5];
-				TrainBoggies[i].GetComponent<Renderer>().material = aMat;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[5];
 			}
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 7) {
@@ -261,9 +249,7 @@ public class Lvl4 : MonoBehaviour {
 			TrainEngine1Mats[0] = TrainMats[8];
 			TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials = TrainEngine1Mats;
 			for (int i = 0; i < 2; i ++) {
-				Material aMat = TrainBoggies[i].GetComponent<Renderer>().material;
-				aMat = BoggyMats[6];
-				TrainBoggies[i].GetComponent<Renderer>().material = aMat;
+				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[6];
 			}
 		}
 

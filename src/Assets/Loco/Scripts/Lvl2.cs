@@ -130,9 +130,7 @@ public class Lvl2 : MonoBehaviour {
 			mats [1] = TrainMats [1];
 			TrainEngine1.GetComponent<Renderer> ().materials = mats;
 			for (int i = 0; i < 2; i++) {
-				Material mats2 = TrainBoggies [i].GetComponent<Renderer> ().material;
-				mats2 = BoggyMats [0];
-				TrainBoggies [i].GetComponent<Renderer> ().material = mats2;
+				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [0];
 			}
 		}
 		if (PlayerPrefs.GetInt ("SelectedTrain") == 2) {
@@ -141,17 +139,13 @@ public class Lvl2 : MonoBehaviour {
 			mats [0] = TrainMats [6];
 			TrainEngine2.transform.GetChild (0).gameObject.GetComponent<Renderer> ().materials = mats;
 			for (int i = 0; i < 2; i++) {
-				Material mats2 = TrainBoggies [i].GetComponent<Renderer> ().material;
-				mats2 = BoggyMats [1];
-				TrainBoggies [i].GetComponent<Renderer> ().material = mats2;
+				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [1];
 			}
 		}
 		if (PlayerPrefs.GetInt ("SelectedTrain") == 3) {
 			TrainEngine3.SetActive (true);
 			for (int i = 0; i < 2; i++) {
-				Material mats2 = TrainBoggies [i].GetComponent<Renderer> ().material;
-				mats2 = BoggyMats [2];
-				TrainBoggies [i].GetComponent<Renderer> ().material = mats2;
+				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [2];
 			}
 		}
 		if (PlayerPrefs.GetInt ("SelectedTrain") == 4) {
@@ -160,9 +154,7 @@ public class Lvl2 : MonoBehaviour {
 			mats [0] = TrainMats [7];
 			TrainEngine2.transform.GetChild (0).gameObject.GetComponent<Renderer> ().materials = mats;
 			for (int i = 0; i < 2; i++) {
-				Material mats2 = TrainBoggies [i].GetComponent<Renderer> ().material;
-				mats2 = BoggyMats [3];
-				TrainBoggies [i].GetComponent<Renderer> ().material = mats2;
+				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [3];
 			}
 		}
 		if (PlayerPrefs.GetInt ("SelectedTrain") == 5) {
@@ -172,9 +164,7 @@ public class Lvl2 : MonoBehaviour {
 			mats [1] = TrainMats [3];
 			TrainEngine1.GetComponent<Renderer> ().materials = mats;
 			for (int i = 0; i < 2; i++) {
-				Material mats2 = TrainBoggies [i].GetComponent<Renderer> ().material;
-				mats2 = BoggyMats [4];
-				TrainBoggies [i].GetComponent<Renderer> ().material = mats2;
+				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [4];
 			}
 		}
 		if (PlayerPrefs.GetInt ("SelectedTrain") == 6) {
@@ -184,9 +174,7 @@ public class Lvl2 : MonoBehaviour {
 			mats [1] = TrainMats [5];
 			TrainEngine1.GetComponent<Renderer> ().materials = mats;
 			for (int i = 0; i < 2; i++) {
-				Material mats2 = TrainBoggies [i].GetComponent<Renderer> ().material;
-				mats2 = BoggyMats [5];
-				TrainBoggies [i].GetComponent<Renderer> ().material = mats2;
+				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [5];
 			}
 		}
 		if (PlayerPrefs.GetInt ("SelectedTrain") == 7) {
@@ -195,9 +183,7 @@ public class Lvl2 : MonoBehaviour {
 			mats [0] = TrainMats [8];
 			TrainEngine2.transform.GetChild (0).gameObject.GetComponent<Renderer> ().materials = mats;
 			for (int i = 0; i < 2; i++) {
-				Material mats2 = TrainBoggies [i].GetComponent<Renderer> ().material;
-				mats2 = BoggyMats [6];
-				TrainBoggies [i].GetComponent<Renderer> ().material = mats2;
+				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [6];
 			}
 		}
 

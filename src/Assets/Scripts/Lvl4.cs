@@ -191,19 +191,19 @@ public class Lvl4 : MonoBehaviour {
 
 		if (PlayerPrefs.GetInt("SelectedTrain") == 1) {
 			TrainEngine1.SetActive(true);
-			Material[] TrainEngine1Mats = TrainEngine1.GetComponent<Renderer>().materials;
-			TrainEngine1Mats[0] = TrainMats[0];
-			TrainEngine1Mats[1] = TrainMats[1];
-			TrainEngine1.GetComponent<Renderer>().materials = TrainEngine1Mats;
+			Material[] TrainEngineMats = TrainEngine1.GetComponent<Renderer>().materials;
+			TrainEngineMats[0] = TrainMats[0];
+			TrainEngineMats[1] = TrainMats[1];
+			TrainEngine1.GetComponent<Renderer>().materials = TrainEngineMats;
 			for (int i = 0; i < 2; i ++) {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[0];
 			}
 		}
 		 else if  (PlayerPrefs.GetInt("SelectedTrain") == 2) {
 			TrainEngine2.SetActive(true);
-			Material[] TrainEngine1Mats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
-			TrainEngine1Mats[0] = TrainMats[6];
-			TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials = TrainEngine1Mats;
+			Material[] TrainEngineMats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
+			TrainEngineMats[0] = TrainMats[6];
+			TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials = TrainEngineMats;
 			for (int i = 0; i < 2; i ++) {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[1];
 			}
@@ -216,38 +216,38 @@ public class Lvl4 : MonoBehaviour {
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 4) {
 			TrainEngine2.SetActive(true);
-			Material[] TrainEngine1Mats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
-			TrainEngine1Mats[0] = TrainMats[7];
-			TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials = TrainEngine1Mats;
+			Material[] TrainEngineMats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
+			TrainEngineMats[0] = TrainMats[7];
+			TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials = TrainEngineMats;
 			for (int i = 0; i < 2; i ++) {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[3];
 			}
 		}
 		else if  (PlayerPrefs.GetInt("SelectedTrain") == 5) {
 			TrainEngine1.SetActive(true);
-			Material[] TrainEngine1Mats = TrainEngine1.GetComponent<Renderer>().materials;
-			TrainEngine1Mats[0] = TrainMats[2];
-			TrainEngine1Mats[1] = TrainMats[3];
-			TrainEngine1.GetComponent<Renderer>().materials = TrainEngine1Mats;
+			Material[] TrainEngineMats = TrainEngine1.GetComponent<Renderer>().materials;
+			TrainEngineMats[0] = TrainMats[2];
+			TrainEngineMats[1] = TrainMats[3];
+			TrainEngine1.GetComponent<Renderer>().materials = TrainEngineMats;
 			for (int i = 0; i < 2; i ++) {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[4];
 			}
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 6) {
 			TrainEngine1.SetActive(true);
-			Material[] TrainEngine1Mats = TrainEngine1.GetComponent<Renderer>().materials;
-			TrainEngine1Mats[0] = TrainMats[4];
-			TrainEngine1Mats[1] = TrainMats[5];
-			TrainEngine1.GetComponent<Renderer>().materials = TrainEngine1Mats;
+			Material[] TrainEngineMats = TrainEngine1.GetComponent<Renderer>().materials;
+			TrainEngineMats[0] = TrainMats[4];
+			TrainEngineMats[1] = TrainMats[5];
+			TrainEngine1.GetComponent<Renderer>().materials = TrainEngineMats;
 			for (int i = 0; i < 2; i ++) {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[5];
 			}
 		}
 		else if (PlayerPrefs.GetInt("SelectedTrain") == 7) {
 			TrainEngine2.SetActive(true);
-			Material[] TrainEngine1Mats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
-			TrainEngine1Mats[0] = TrainMats[8];
-			TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials = TrainEngine1Mats;
+			Material[] TrainEngineMats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
+			TrainEngineMats[0] = TrainMats[8];
+			TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials = TrainEngineMats;
 			for (int i = 0; i < 2; i ++) {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[6];
 			}

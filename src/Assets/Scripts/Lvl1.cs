@@ -149,7 +149,7 @@ public class Lvl1 : MonoBehaviour
 	//--------TrainSelection--------
 		StartProgress = 0;
 
-		if (PlayerPrefs.GetInt("SelectedTrain") == 1)
+		if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType1)
 		{
 			TrainEngine1.SetActive(true);
 			Material[] mats = TrainEngine1.GetComponent<Renderer>().materials;
@@ -162,7 +162,7 @@ public class Lvl1 : MonoBehaviour
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[0];
 			}
 		}
-		else if (PlayerPrefs.GetInt("SelectedTrain") == 2)
+		else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType2)
 		{
 			TrainEngine2.SetActive(true);
 			Material[] mats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
@@ -174,7 +174,7 @@ public class Lvl1 : MonoBehaviour
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[1];
 			}
 		}
-		else if (PlayerPrefs.GetInt("SelectedTrain") == 3)
+		else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType3)
 		{
 			TrainEngine3.SetActive(true);
 
@@ -183,7 +183,7 @@ public class Lvl1 : MonoBehaviour
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[2];
 			}
 		}
-		else if (PlayerPrefs.GetInt("SelectedTrain") == 4)
+		else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType4)
 		{
 			TrainEngine2.SetActive(true);
 			Material[] mats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
@@ -195,7 +195,7 @@ public class Lvl1 : MonoBehaviour
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[3];
 			}
 		}
-		else if (PlayerPrefs.GetInt("SelectedTrain") == 5)
+		else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType5)
 		{
 			TrainEngine1.SetActive(true);
 			Material[] mats = TrainEngine1.GetComponent<Renderer>().materials;
@@ -208,7 +208,7 @@ public class Lvl1 : MonoBehaviour
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[4];
 			}
 		}
-		else if (PlayerPrefs.GetInt("SelectedTrain") == 6)
+		else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType6)
 		{
 			TrainEngine1.SetActive(true);
 			Material[] mats = TrainEngine1.GetComponent<Renderer>().materials;
@@ -221,7 +221,7 @@ public class Lvl1 : MonoBehaviour
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[5];
 			}
 		}
-		else if (PlayerPrefs.GetInt("SelectedTrain") == 7)
+		else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType7)
 		{
 			TrainEngine2.SetActive(true);
 			Material[] mats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;

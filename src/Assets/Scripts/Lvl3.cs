@@ -104,7 +104,7 @@ public class Lvl3 : MonoBehaviour
         ShowHidePanels(false);
         StartProgress = 0;
 
-        if (PlayerPrefs.GetInt("SelectedTrain") == 1)
+        if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType1)
         {
             TrainEngine1.SetActive(true);
             Material[] mats = TrainEngine1.GetComponent<Renderer>().materials;
@@ -118,7 +118,7 @@ public class Lvl3 : MonoBehaviour
             }
         }
 
-        else if (PlayerPrefs.GetInt("SelectedTrain") == 2)
+        else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType2)
         {
             TrainEngine2.SetActive(true);
             Material[] mats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
@@ -131,7 +131,7 @@ public class Lvl3 : MonoBehaviour
             }
         }
 
-        else if (PlayerPrefs.GetInt("SelectedTrain") == 3)
+        else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType3)
         {
             TrainEngine3.SetActive(true);
 
@@ -141,7 +141,7 @@ public class Lvl3 : MonoBehaviour
             }
         }
 
-        else if (PlayerPrefs.GetInt("SelectedTrain") == 4)
+        else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType4)
         {
             TrainEngine2.SetActive(true);
             Material[] mats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
@@ -154,7 +154,7 @@ public class Lvl3 : MonoBehaviour
             }
         }
 
-        else if (PlayerPrefs.GetInt("SelectedTrain") == 5)
+        else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType5)
         {
             TrainEngine1.SetActive(true);
             Material[] mats = TrainEngine1.GetComponent<Renderer>().materials;
@@ -168,7 +168,7 @@ public class Lvl3 : MonoBehaviour
             }
         }
 
-        else if (PlayerPrefs.GetInt("SelectedTrain") == 6)
+        else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType6)
         {
             TrainEngine1.SetActive(true);
             Material[] mats = TrainEngine1.GetComponent<Renderer>().materials;
@@ -182,7 +182,7 @@ public class Lvl3 : MonoBehaviour
             }
         }
 
-        else if (PlayerPrefs.GetInt("SelectedTrain") == 7)
+        else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType7)
         {
             TrainEngine2.SetActive(true);
             Material[] mats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;

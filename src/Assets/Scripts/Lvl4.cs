@@ -189,7 +189,7 @@ public class Lvl4 : MonoBehaviour {
 		ShowHidePanels (false);
 		StartProgress = 0;
 
-		if (PlayerPrefs.GetInt("SelectedTrain") == 1) {
+		if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType1) {
 			TrainEngine1.SetActive(true);
 			Material[] TrainEngineMats = TrainEngine1.GetComponent<Renderer>().materials;
 			TrainEngineMats[0] = TrainMats[0];
@@ -199,7 +199,7 @@ public class Lvl4 : MonoBehaviour {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[0];
 			}
 		}
-		 else if  (PlayerPrefs.GetInt("SelectedTrain") == 2) {
+		 else if  (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType2) {
 			TrainEngine2.SetActive(true);
 			Material[] TrainEngineMats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
 			TrainEngineMats[0] = TrainMats[6];
@@ -208,13 +208,13 @@ public class Lvl4 : MonoBehaviour {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[1];
 			}
 		}
-		else if  (PlayerPrefs.GetInt("SelectedTrain") == 3) {
+		else if  (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType3) {
 			TrainEngine3.SetActive(true);
 			for (int i = 0; i < 2; i ++) {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[2];
 			}
 		}
-		else if (PlayerPrefs.GetInt("SelectedTrain") == 4) {
+		else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType4) {
 			TrainEngine2.SetActive(true);
 			Material[] TrainEngineMats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
 			TrainEngineMats[0] = TrainMats[7];
@@ -223,7 +223,7 @@ public class Lvl4 : MonoBehaviour {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[3];
 			}
 		}
-		else if  (PlayerPrefs.GetInt("SelectedTrain") == 5) {
+		else if  (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType5) {
 			TrainEngine1.SetActive(true);
 			Material[] TrainEngineMats = TrainEngine1.GetComponent<Renderer>().materials;
 			TrainEngineMats[0] = TrainMats[2];
@@ -233,7 +233,7 @@ public class Lvl4 : MonoBehaviour {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[4];
 			}
 		}
-		else if (PlayerPrefs.GetInt("SelectedTrain") == 6) {
+		else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType6) {
 			TrainEngine1.SetActive(true);
 			Material[] TrainEngineMats = TrainEngine1.GetComponent<Renderer>().materials;
 			TrainEngineMats[0] = TrainMats[4];
@@ -243,7 +243,7 @@ public class Lvl4 : MonoBehaviour {
 				TrainBoggies[i].GetComponent<Renderer>().material = BoggyMats[5];
 			}
 		}
-		else if (PlayerPrefs.GetInt("SelectedTrain") == 7) {
+		else if (PlayerPrefs.GetInt("SelectedTrain") == (int)Globals.TrainType.TrainType7) {
 			TrainEngine2.SetActive(true);
 			Material[] TrainEngineMats = TrainEngine2.transform.GetChild(0).gameObject.GetComponent<Renderer>().materials;
 			TrainEngineMats[0] = TrainMats[8];

@@ -463,11 +463,11 @@ public class MainMenu : MonoBehaviour
     {
         switch (CurrentTrain)
         {
-            case 1:
+            case (int)Globals.TrainType.TrainType1:
                 if (PlayerPrefs.GetInt("Train1") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 break;
-            case 2:
+            case (int)Globals.TrainType.TrainType2:
                 if (PlayerPrefs.GetInt("Train2") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -477,7 +477,7 @@ public class MainMenu : MonoBehaviour
                 }
                     
                 break;
-            case 3:
+            case (int)Globals.TrainType.TrainType3:
                 if (PlayerPrefs.GetInt("Train3") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -487,7 +487,7 @@ public class MainMenu : MonoBehaviour
                 }
 
                 break;
-            case 4:
+            case (int)Globals.TrainType.TrainType4:
                 if (PlayerPrefs.GetInt("Train4") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -497,7 +497,7 @@ public class MainMenu : MonoBehaviour
                 }
 
                 break;
-            case 5:
+            case (int)Globals.TrainType.TrainType5:
                 if (PlayerPrefs.GetInt("Train5") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -507,7 +507,7 @@ public class MainMenu : MonoBehaviour
                 }
 
                 break;
-            case 6:
+            case (int)Globals.TrainType.TrainType6:
                 if (PlayerPrefs.GetInt("Train6") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -517,7 +517,7 @@ public class MainMenu : MonoBehaviour
                 }
 
                 break;
-            case 7:
+            case (int)Globals.TrainType.TrainType7:
                 if (PlayerPrefs.GetInt("Train7") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -776,7 +776,7 @@ public class MainMenu : MonoBehaviour
     {
         switch (CurrentTrain)
         {
-            case 2:
+            case (int)Globals.TrainType.TrainType2:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[1])
                 {
                     TrainSelectionObjs[6].SetActive(false);
@@ -799,7 +799,7 @@ public class MainMenu : MonoBehaviour
                     TrainSelectionObjs[3].SetActive(true);
                 }
                 break;
-            case 3:
+            case (int)Globals.TrainType.TrainType3:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[2])
                 {
                     TrainSelectionObjs[6].SetActive(false);
@@ -822,7 +822,7 @@ public class MainMenu : MonoBehaviour
 
                 }
                 break;
-            case 4:
+            case (int)Globals.TrainType.TrainType4:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[3])
                 {
                     TrainSelectionObjs[6].SetActive(false);
@@ -844,7 +844,7 @@ public class MainMenu : MonoBehaviour
                     TrainSelectionObjs[3].SetActive(true);
                 }
                 break;
-            case 5:
+            case (int)Globals.TrainType.TrainType5:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[4])
                 {
                     TrainSelectionObjs[6].SetActive(false);
@@ -868,7 +868,7 @@ public class MainMenu : MonoBehaviour
 
                 }
                 break;
-            case 6:
+            case (int)Globals.TrainType.TrainType6:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[5])
                 {
                     TrainSelectionObjs[6].SetActive(false);
@@ -891,7 +891,7 @@ public class MainMenu : MonoBehaviour
                     TrainSelectionObjs[3].SetActive(true);
                 }
                 break;
-            case 7:
+            case (int)Globals.TrainType.TrainType7:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[6])
                 {
                     TrainSelectionObjs[6].SetActive(false);

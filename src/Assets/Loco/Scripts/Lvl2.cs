@@ -123,7 +123,7 @@ public class Lvl2 : MonoBehaviour {
 		ShowHidePanels (false);
 		StartProgress = 0;
 
-		if (PlayerPrefs.GetInt ("SelectedTrain") == 1) {
+		if (PlayerPrefs.GetInt ("SelectedTrain") == (int)Globals.TrainType.TrainType1) {
 			TrainEngine1.SetActive (true);
 			Material[] mats = TrainEngine1.GetComponent<Renderer> ().materials;
 			mats [0] = TrainMats [0];
@@ -133,7 +133,7 @@ public class Lvl2 : MonoBehaviour {
 				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [0];
 			}
 		}
-		if (PlayerPrefs.GetInt ("SelectedTrain") == 2) {
+		if (PlayerPrefs.GetInt ("SelectedTrain") == (int)Globals.TrainType.TrainType2) {
 			TrainEngine2.SetActive (true);
 			Material[] mats = TrainEngine2.transform.GetChild (0).gameObject.GetComponent<Renderer> ().materials;
 			mats [0] = TrainMats [6];
@@ -142,13 +142,13 @@ public class Lvl2 : MonoBehaviour {
 				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [1];
 			}
 		}
-		if (PlayerPrefs.GetInt ("SelectedTrain") == 3) {
+		if (PlayerPrefs.GetInt ("SelectedTrain") == (int)Globals.TrainType.TrainType3) {
 			TrainEngine3.SetActive (true);
 			for (int i = 0; i < 2; i++) {
 				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [2];
 			}
 		}
-		if (PlayerPrefs.GetInt ("SelectedTrain") == 4) {
+		if (PlayerPrefs.GetInt ("SelectedTrain") == (int)Globals.TrainType.TrainType4) {
 			TrainEngine2.SetActive (true);
 			Material[] mats = TrainEngine2.transform.GetChild (0).gameObject.GetComponent<Renderer> ().materials;
 			mats [0] = TrainMats [7];
@@ -157,7 +157,7 @@ public class Lvl2 : MonoBehaviour {
 				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [3];
 			}
 		}
-		if (PlayerPrefs.GetInt ("SelectedTrain") == 5) {
+		if (PlayerPrefs.GetInt ("SelectedTrain") == (int)Globals.TrainType.TrainType5) {
 			TrainEngine1.SetActive (true);
 			Material[] mats = TrainEngine1.GetComponent<Renderer> ().materials;
 			mats [0] = TrainMats [2];
@@ -167,7 +167,7 @@ public class Lvl2 : MonoBehaviour {
 				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [4];
 			}
 		}
-		if (PlayerPrefs.GetInt ("SelectedTrain") == 6) {
+		if (PlayerPrefs.GetInt ("SelectedTrain") == (int)Globals.TrainType.TrainType6) {
 			TrainEngine1.SetActive (true);
 			Material[] mats = TrainEngine1.GetComponent<Renderer> ().materials;
 			mats [0] = TrainMats [4];
@@ -177,7 +177,7 @@ public class Lvl2 : MonoBehaviour {
 				TrainBoggies [i].GetComponent<Renderer> ().material = BoggyMats [5];
 			}
 		}
-		if (PlayerPrefs.GetInt ("SelectedTrain") == 7) {
+		if (PlayerPrefs.GetInt ("SelectedTrain") == (int)Globals.TrainType.TrainType7) {
 			TrainEngine2.SetActive (true);
 			Material[] mats = TrainEngine2.transform.GetChild (0).gameObject.GetComponent<Renderer> ().materials;
 			mats [0] = TrainMats [8];

@@ -941,7 +941,7 @@ public class Lvl1 : MonoBehaviour
 		}
 	}
 
-	IEnumerator ChangeSignalBlink(int n)
+	IEnumerator ChangeSignalBlink(int light)
 	{
 		yield return new WaitForSeconds(0.5f);
 	
@@ -966,11 +966,11 @@ public class Lvl1 : MonoBehaviour
 		}
 		SignalLightStillBlinkBool = true;
 
-		if (n == 1)
+		if (light == 1)
 		{
 			StartCoroutine(SignalBlink(5, 1, 0.25f));
 		}
-		else if (n == 2)
+		else if (light == 2)
 		{
 			StartCoroutine(SignalBlink(5, 2, 0.5f));
 		}

@@ -1875,7 +1875,7 @@ public class Lvl3 : MonoBehaviour
         }
     }
 
-    IEnumerator ChangeSignalBlink(int n)
+    IEnumerator ChangeSignalBlink(int light)
     {
         yield return new WaitForSeconds(0.5f);
 
@@ -1913,12 +1913,12 @@ public class Lvl3 : MonoBehaviour
 
         SignalLightStillBlinkBool = true;
 
-        if (n == 1)
+        if (light == 1)
         {
             StartCoroutine(SignalBlink(GameController.LEVEL, 1, 0.25f));
         }
 
-        else if (n == 2)
+        else if (light == 2)
         {
             StartCoroutine(SignalBlink(GameController.LEVEL, 2, 0.5f));
         }

@@ -1373,7 +1373,7 @@ public class Lvl4 : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator ChangeSignalBlink(int n) {
+	IEnumerator ChangeSignalBlink(int light) {
 		yield return new WaitForSeconds(0.5f);
 		for (int i = 0; i < SignalsLevel_4.Length; i ++) {
 			Material[] mats = SignalsLevel_4[i].GetComponent<Renderer>().materials;
@@ -1400,10 +1400,10 @@ public class Lvl4 : MonoBehaviour {
 			SignalsLevel_11[i].GetComponent<Renderer>().materials = mats;
 		}		
 		SignalLightStillBlinkBool = true;
-		if (n == 1) {
+		if (light == 1) {
 			StartCoroutine(SignalBlink(GameController.LEVEL, 1, 0.25f));						
 		}
-		else if (n == 2) {
+		else if (light == 2) {
 			StartCoroutine(SignalBlink(GameController.LEVEL, 2, 0.5f));
 		}
 	}

@@ -708,7 +708,7 @@ public class Lvl2 : MonoBehaviour {
 		}
 	}
 
-	IEnumerator ChangeSignalBlink(int n) {
+	IEnumerator ChangeSignalBlink(int light) {
 		yield return new WaitForSeconds(0.5f);
 		for (int i = 0; i < SignalsLevel_2.Length; i++) {
 			Material[] mats = SignalsLevel_2 [i].GetComponent<Renderer> ().materials;
@@ -723,9 +723,9 @@ public class Lvl2 : MonoBehaviour {
 			SignalsLevel_6 [i].GetComponent<Renderer> ().materials = mats;
 		}
 		SignalLightStillBlinkBool = true;
-		if (n == 1) {
+		if (light == 1) {
 			StartCoroutine (SignalBlink (GameController.LEVEL, 1, 0.25f));
-		} else if (n == 2) {
+		} else if (light == 2) {
 			StartCoroutine (SignalBlink (GameController.LEVEL, 2, 0.5f));
 		}
 	}

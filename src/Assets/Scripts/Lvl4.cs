@@ -162,7 +162,7 @@ public class Lvl4 : MonoBehaviour {
 	public GameObject[] SignBoardStopLevel_7;
 	public GameObject[] SignBoardStopLevel_9;
 	public GameObject[] SignBoardStopLevel_11;
-	//Level 0bstacles
+	//Level Obstacles
 	public GameObject[] ObstaclesLevel_4;
 	public GameObject[] ObstaclesLevel_7;
 	public GameObject[] ObstaclesLevel_9;

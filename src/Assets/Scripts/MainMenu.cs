@@ -463,11 +463,11 @@ public class MainMenu : MonoBehaviour
     {
         switch (CurrentTrain)
         {
-            case (int)Globals.TrainType.TrainType1:
+            case 1:
                 if (PlayerPrefs.GetInt("Train1") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 break;
-            case (int)Globals.TrainType.TrainType2:
+            case 2:
                 if (PlayerPrefs.GetInt("Train2") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -477,7 +477,7 @@ public class MainMenu : MonoBehaviour
                 }
                     
                 break;
-            case (int)Globals.TrainType.TrainType3:
+            case 3:
                 if (PlayerPrefs.GetInt("Train3") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -487,7 +487,7 @@ public class MainMenu : MonoBehaviour
                 }
 
                 break;
-            case (int)Globals.TrainType.TrainType4:
+            case 4:
                 if (PlayerPrefs.GetInt("Train4") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -497,7 +497,7 @@ public class MainMenu : MonoBehaviour
                 }
 
                 break;
-            case (int)Globals.TrainType.TrainType5:
+            case 5:
                 if (PlayerPrefs.GetInt("Train5") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -507,7 +507,7 @@ public class MainMenu : MonoBehaviour
                 }
 
                 break;
-            case (int)Globals.TrainType.TrainType6:
+            case 6:
                 if (PlayerPrefs.GetInt("Train6") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -517,7 +517,7 @@ public class MainMenu : MonoBehaviour
                 }
 
                 break;
-            case (int)Globals.TrainType.TrainType7:
+            case 7:
                 if (PlayerPrefs.GetInt("Train7") == 1)
                     TrainSelectionObjs[6].SetActive(false);
                 else
@@ -776,7 +776,7 @@ public class MainMenu : MonoBehaviour
     {
         switch (CurrentTrain)
         {
-            case (int)Globals.TrainType.TrainType2:
+            case 2:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[1])
                 {
                     TrainSelectionObjs[6].SetActive(false);
@@ -799,7 +799,7 @@ public class MainMenu : MonoBehaviour
                     TrainSelectionObjs[3].SetActive(true);
                 }
                 break;
-            case (int)Globals.TrainType.TrainType3:
+            case 3:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[2])
                 {
                     TrainSelectionObjs[6].SetActive(false);
@@ -822,7 +822,7 @@ public class MainMenu : MonoBehaviour
 
                 }
                 break;
-            case (int)Globals.TrainType.TrainType4:
+            case 4:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[3])
                 {
                     TrainSelectionObjs[6].SetActive(false);
@@ -844,7 +844,7 @@ public class MainMenu : MonoBehaviour
                     TrainSelectionObjs[3].SetActive(true);
                 }
                 break;
-            case (int)Globals.TrainType.TrainType5:
+            case 5:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[4])
                 {
                     TrainSelectionObjs[6].SetActive(false);
@@ -868,7 +868,7 @@ public class MainMenu : MonoBehaviour
 
                 }
                 break;
-            case (int)Globals.TrainType.TrainType6:
+            case 6:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[5])
                 {
                     TrainSelectionObjs[6].SetActive(false);
@@ -891,7 +891,7 @@ public class MainMenu : MonoBehaviour
                     TrainSelectionObjs[3].SetActive(true);
                 }
                 break;
-            case (int)Globals.TrainType.TrainType7:
+            case 7:
                 if (PlayerPrefs.GetInt("COINS") >= TrainPrice[6])
                 {
                     TrainSelectionObjs[6].SetActive(false);

@@ -106,7 +106,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal double resumeAt;
-        internal bool realtime;
         internal int resumeFrame;
     }
 
@@ -345,7 +344,7 @@ namespace UnityEngine
             foreach (var c in routines.ToList())
             {
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) routines.Remove(c);
-                else if ((c.realtime ? realTime : Time.now) >= c.resumeAt - 1e-4 && frame >= c.resumeFrame) Step(c);
+                else if ((c.routine.Current is WaitForSecondsRealtime ? realTime : Time.now) >= c.resumeAt - 1e-4 && frame >= c.resumeFrame) Step(c);
             }
             keysDown.Clear();
             frame++;
@@ -364,7 +363,6 @@ namespace UnityEngine
             routines.Remove(c);
             try { if (!c.routine.MoveNext()) return; }
             catch (Exception e) { Log("exception: " + e.Message); return; }
-            c.realtime = c.routine.Current is WaitForSecondsRealtime;
             c.resumeAt = c.routine.Current switch { WaitForSeconds w => Time.now + w.seconds, WaitForSecondsRealtime r => realTime + r.seconds, _ => 0 };
             c.resumeFrame = frame + 1;
             routines.Add(c);

@@ -74,6 +74,7 @@ public class LevelTests
         var before = Train.speed;
         g.Do("wait 0.6");
         Assert.InRange(Train.speed, 0.1f, before - 0.1f);
+        Assert.Equal(Math.Round(Train.speed * KmhPerSpeed[level], 1) + " Km/h", Text("Txt_Speed"));
         g.Until(() => Train.speed == 0, 15);
         Assert.Equal(0, Find("Slider").GetComponent<Slider>().value);
         Assert.Equal("0 Km/h", Text("Txt_Speed"));
@@ -136,6 +137,8 @@ public class LevelTests
             var legs = station.Split(' ');
             g.Drive(legs).Do("click Btn_Break_Pressed").Until(() => Train.speed == 0, 10).Do("wait 0.6");
             Assert.EndsWith(legs[^1], Train.pathContainer.name + Train.waypoint);
+            var lit = Find("BlinkBrakeChild");
+            Assert.Single(Enumerable.Range(0, 30).Select(_ => g.Do("wait 0.02")).Select(_ => lit.activeSelf).Distinct());
             if (station == stations[^1]) break;
             Assert.True(Shown("PanelMoreStations") && !Shown("Slider"));
             Assert.Equal((350, "350"), (GameController.XP, Text("Txt_XP")));
@@ -211,6 +214,9 @@ public class LevelTests
         Assert.True(Shown(train));
         Assert.Equal(speed, Mover(train).speed);
         g.Until(() => Signal(level, 1) != before, 2);
+        var red = Signal(level, 1);
+        g.Do("wait 0.3");
+        Assert.NotEqual(red, Signal(level, 1));
         g.Until(() => Mover(train).waypoint == 1, 8);
     }
 

@@ -842,7 +842,7 @@ public class Lvl1 : MonoBehaviour
 
 	IEnumerator SignalBlink(int level, int light, float time)
 	{
-		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(time);
 
 		if (level == 1)
 		{
@@ -1198,6 +1198,7 @@ public class Lvl1 : MonoBehaviour
 		BlinkBell.SetActive(false);
 		BlinkHorn.SetActive(false);
 		BlinkBrake.SetActive(false);
+		BlinkBrakeBoolOnOff = false;
 	}
 
 	void BlinkBGOn(string BlinkWhatBG)

@@ -1671,7 +1671,7 @@ public class Lvl3 : MonoBehaviour
 
     IEnumerator SignalBlink(int level, int light, float time)
     {
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSeconds(time);
 
         if (level == 3)
         {
@@ -2167,6 +2167,7 @@ public class Lvl3 : MonoBehaviour
         BlinkBell.SetActive(false);
         BlinkHorn.SetActive(false);
         BlinkBrake.SetActive(false);
+        BlinkBrakeBoolOnOff = false;
     }
 
     void BlinkBGOn(string BlinkWhatBG)

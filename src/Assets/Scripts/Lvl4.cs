@@ -619,7 +619,7 @@ public class Lvl4 : MonoBehaviour {
 
 	private bool BrakeAlreadyApplied = false;
 	IEnumerator BrakePressedCO() {
-		Txt_Speed.text = Math.Round(moveRef.speed * 8f , 1).ToString() + " Km/h";
+		Txt_Speed.text = Math.Round(moveRef.speed * 10f , 1).ToString() + " Km/h";
 		yield return new WaitForSeconds(0.25f);
 		SpeedGap =(float) Math.Round(moveRef.speed, 1);
 		
@@ -649,7 +649,7 @@ public class Lvl4 : MonoBehaviour {
 		}
 		else if (SpeedGap <= 0.8f && Slider.GetComponent<Slider>().value == 0) {
 			moveRef.ChangeSpeed(0);
-			Txt_Speed.text = Math.Round(moveRef.speed * 8f , 1).ToString() + " Km/h";
+			Txt_Speed.text = Math.Round(moveRef.speed * 10f , 1).ToString() + " Km/h";
 		}
 	}
 	
@@ -1249,7 +1249,7 @@ public class Lvl4 : MonoBehaviour {
 	}
 	
 	IEnumerator SignalBlink(int level, int light, float time) {
-		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(time);
 		if (level == 4) {
 			if (SignalLightBool == false) {
 				SignalLightBool = true;
@@ -1582,6 +1582,7 @@ public class Lvl4 : MonoBehaviour {
 		BlinkBell.SetActive(false);
 		BlinkHorn.SetActive(false);
 		BlinkBrake.SetActive(false);
+		BlinkBrakeBoolOnOff = false;
 	}
 	
 	void BlinkBGOn(string BlinkWhatBG) {

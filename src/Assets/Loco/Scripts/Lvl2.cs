@@ -642,7 +642,7 @@ public class Lvl2 : MonoBehaviour {
     }
 
 	IEnumerator SignalBlink(int level,int light, float time) {
-		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(time);
 		if (level == 2) {
 			if (!SignalLightBool) {
 				SignalLightBool = true;
@@ -896,6 +896,7 @@ public class Lvl2 : MonoBehaviour {
 		BlinkBell.SetActive (false);
 		BlinkHorn.SetActive (false);
 		BlinkBrake.SetActive (false);
+		BlinkBrakeBoolOnOff = false;
 	}
 	void BlinkBGOn (string BlinkWhatBG) {
 		if (BlinkWhatBG == "Bell") {

@@ -649,7 +649,7 @@ public class Lvl4 : MonoBehaviour {
 		}
 		else if (SpeedGap <= 0.8f && Slider.GetComponent<Slider>().value == 0) {
 			moveRef.ChangeSpeed(0);
-			Txt_Speed.text = Math.Round(moveRef.speed * 10f , 1).ToString() + " Km/h";
+			Txt_Speed.text = Math.Round(moveRef.speed * 8f , 1).ToString() + " Km/h";
 		}
 	}
 	
